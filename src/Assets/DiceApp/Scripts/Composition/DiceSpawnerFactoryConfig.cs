@@ -1,0 +1,10 @@
+using System;
+
+namespace Assets.DiceApp.Scripts.Composition
+{
+    [Serializable]
+    public class DiceSpawnerFactoryConfig
+    {
+        public int PoolInitialCapacity;
+    }
+}

@@ -1,0 +1,11 @@
+namespace Assets.DiceApp.Scripts.Preferences.Upgrades
+{
+    public class UpgradeToVersion1 : IPreferenceUpgrade
+    {
+        public int Version => 1;
+
+        public void ApplyTo(PreferenceData data)
+        {
+        }
+    }
+}

@@ -1,0 +1,10 @@
+using DarkTonic.MasterAudio;
+using UnityEngine;
+
+namespace Assets.DiceApp.Scripts.Presentation.Audio
+{
+    [RequireComponent(typeof(DynamicSoundGroupCreator))]
+    public class SoundList : MonoBehaviour
+    {
+    }
+}

@@ -1,0 +1,74 @@
+using Assets.DiceApp.Scripts.Metadata.Wallpaper;
+using Assets.DiceApp.Scripts.Preferences;
+using Assets.DiceApp.Scripts.Presentation.MainScreen;
+using UnityEngine;
+using UnityEngine.EventSystems;
+
+namespace Assets.DiceApp.Scripts.Presentation.Table
+{
+    public class TablePresenter : MonoBehaviour, IPointerDownHandler, IPointerUpHandler, IPointerClickHandler, IDragHandler
+    {
+        public MeshRenderer MeshRenderer;
+
+        private WallpaperMetadataProvider metadataProvider;
+        private PreferencesService preferences;
+        private ITableEventHandler dieEventHandler;
+
+        public void Construct
+        (
+            ITableEventHandler dieEventHandler,
+            WallpaperMetadataProvider metadataProvider,
+            PreferencesService preferences
+        )
+        {
+            this.dieEventHandler = dieEventHandler;
+            this.metadataProvider = metadataProvider;
+            this.preferences = preferences;
+        }
+
+        public void Start()
+        {
+            ReloadWallpaper();
+        }
+
+        public void OnPointerDown(PointerEventData eventData)
+        {
+            dieEventHandler.OnPointerDownOnTable(eventData);
+        }
+
+        public void OnPointerUp(PointerEventData eventData)
+        {
+            dieEventHandler.OnPointerUpOnTable(eventData);
+        }
+
+        public void OnPointerClick(PointerEventData eventData)
+        {
+            dieEventHandler.OnPointerClickOnTable(eventData);
+        }
+
+        public void OnDrag(PointerEventData eventData)
+        {
+            dieEventHandler.OnDragOnTable(eventData);
+        }
+
+        public void OnWallpaperChanged()
+        {
+            ReloadWallpaper();
+        }
+
+        public void OnGameChanged()
+        {
+            ReloadWallpaper();
+        }
+
+        private void ReloadWallpaper()
+        {
+            WallpaperCode wallpaperCode = preferences.GetCurrentGameWallpaper();
+            WallpaperMetadata metadata = metadataProvider.GetMetadataFor(wallpaperCode);
+
+            Metadata.TextureReference texture = metadata.TextureRef;
+            Texture2D tex = Resources.Load<Texture2D>(texture.ResourcePath);
+            MeshRenderer.material.mainTexture= tex;
+        }
+    }
+}
