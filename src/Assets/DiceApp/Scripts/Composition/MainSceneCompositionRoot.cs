@@ -15,6 +15,7 @@ using Assets.DiceApp.Scripts.Preferences;
 using Assets.DiceApp.Scripts.Preferences.Upgrades;
 using Assets.DiceApp.Scripts.Presentation.Audio;
 using Assets.DiceApp.Scripts.Presentation.ChooseDiceDialog;
+using Assets.DiceApp.Scripts.Presentation.ChooseGameScreen;
 using Assets.DiceApp.Scripts.Presentation.ChooseSoundPackScreen;
 using Assets.DiceApp.Scripts.Presentation.ChooseWallpaperScreen;
 using Assets.DiceApp.Scripts.Presentation.CreatePresetDialog;
@@ -211,6 +212,8 @@ namespace Assets.DiceApp.Scripts.Composition
             gameChangedEvent.AddAction(() => Config.AudioPlayer.OnGameChanged());
             gameChangedEvent.AddAction(() => Config.ThemeScreenPresenter.OnGameChanged());
 
+            Config.ChooseGameScreenPresenter.Construct(navigationService, Config.AudioPlayer, preferencesService, gameMetadataProvider,
+                new GameButtonFactory(gameMetadataProvider, Config.GameButtonPrefab), gameChangedEvent);
             Config.ThemeScreenPresenter.Construct(
                 navigationService, Config.AudioPlayer, preferencesService, gameMetadataProvider, wallpaperMetadataProvider, soundPackMetadataProvider);
 
@@ -232,6 +235,8 @@ namespace Assets.DiceApp.Scripts.Composition
             soundPackChangedEvent.AddAction(() => Config.AudioPlayer.OnSoundPackChanged());
             soundPackChangedEvent.AddAction(() => Config.ThemeScreenPresenter.OnThemeChanged());
 
+            Config.ShopScreenPresenter.Construct(
+                navigationService, Config.AudioPlayer);
             Config.HelpScreenPresenter.Construct(
                 navigationService, Config.AudioPlayer);
             Config.CreditsScreenPresenter.Construct(
@@ -312,6 +317,7 @@ namespace Assets.DiceApp.Scripts.Composition
             }
 
             var doneEvent = new Signal();
+            doneEvent.AddAction(Config.ChooseGameScreenPresenter.OnAppStarted);
 
             startup = new Startup(
                 Config.ScreenManager, navigationService, preferencesService, doneEvent);

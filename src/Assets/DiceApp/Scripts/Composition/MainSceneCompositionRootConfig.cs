@@ -93,6 +93,12 @@ namespace Assets.DiceApp.Scripts.Composition
         public ChooseSoundPackScreenPresenter ChooseSoundPackScreenPresenter;
 
         [FoldoutGroup(UiPresentersTitle, true)]
+        public ChooseGameScreenPresenter ChooseGameScreenPresenter;
+
+        [FoldoutGroup(UiPresentersTitle, true)]
+        public ShopScreenPresenter ShopScreenPresenter;
+
+        [FoldoutGroup(UiPresentersTitle, true)]
         public HelpScreenPresenter HelpScreenPresenter;
 
         [FoldoutGroup(UiPresentersTitle, true)]

@@ -91,7 +91,7 @@ namespace Assets.DiceApp.Scripts.Presentation.ChooseGameScreen
 
         private void CreateButtons()
         {
-            List<GameCode> gameCodes = metadataProvider.GetGameCodes();
+            List<GameCode> gameCodes = metadataProvider.GetGameCodes().ToList();
             foreach (GameCode gameCode in gameCodes)
             {
                 GameButtonPresenter button = gameButtonFactory.Create(gameCode, OnClickGameButton);

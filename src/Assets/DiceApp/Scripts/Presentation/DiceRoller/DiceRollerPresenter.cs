@@ -4,11 +4,9 @@ using Assets.DiceApp.Scripts.Domain.Die;
 using Assets.DiceApp.Scripts.Domain.DieResult;
 using Assets.DiceApp.Scripts.Metadata.SoundPack;
 using Assets.DiceApp.Scripts.Presentation.Audio;
-using Assets.DiceApp.Scripts.Presentation.DiceList;
 using Assets.DiceApp.Scripts.Presentation.Die;
 using Assets.DiceApp.Scripts.Presentation.MainScreen;
 using Assets.DiceApp.Scripts.Utility;
-using Assets.DiceApp.Scripts.Utility.Extensions;
 using Sirenix.OdinInspector;
 using UnityEngine;
 using UnityEngine.EventSystems;
@@ -46,6 +44,12 @@ namespace Assets.DiceApp.Scripts.Presentation.DiceRoller {
 				diceRoller.DeselectDie(dieId);
 			} else {
 				diceRoller.SelectDie(dieId);
+			}
+		}
+		
+		public static void InvertDiceSelection(this DiceRollerPresenter diceRoller, IEnumerable<DieId> dieIds) {
+			foreach (var dieId in dieIds) {
+				diceRoller.InvertDieSelection(dieId);
 			}
 		}
 		

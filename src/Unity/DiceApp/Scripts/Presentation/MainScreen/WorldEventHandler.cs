@@ -110,7 +110,7 @@ namespace Assets.DiceApp.Scripts.Presentation.MainScreen
         private bool WillBeDoubleClick(object obj)
         {
             return clickCount == 1
-                && obj == lastClickedObject
+                && Equals(obj, lastClickedObject)
                 && Time.time < lastClickTime + config.DoubleClickDuration;
         }
 

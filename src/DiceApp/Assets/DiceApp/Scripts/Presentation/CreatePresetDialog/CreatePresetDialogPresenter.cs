@@ -163,7 +163,7 @@ namespace Assets.DiceApp.Scripts.Presentation.CreatePresetDialog
             var dieTypes = diceRoller.SelectedDice.Select(die => die.DieType);
             var validationResult = preferences.SetCurrentGamePreset(name, color, dieTypes);
 
-            if (validationResult == PresetValidationResult.Success)
+            if (validationResult == PresetValidationResult.Valid)
             {
                 SavePreset();
                 return;
@@ -171,7 +171,7 @@ namespace Assets.DiceApp.Scripts.Presentation.CreatePresetDialog
             
             dieTypes = diceRoller.AllDice.Select(die => die.DieType);
             validationResult = preferences.SetCurrentGamePreset(name, color, dieTypes);
-            if (validationResult == PresetValidationResult.Success)
+            if (validationResult == PresetValidationResult.Valid)
             {
                 SavePreset();
                 return;

@@ -1,0 +1,9 @@
+namespace Assets.DiceApp.Scripts.Domain.DiceRoller
+{
+    public enum DiceRollerStateCode
+    {
+        Aligning,
+        Rolling,
+        Lifting
+    }
+}

@@ -1,0 +1,8 @@
+namespace Assets.DiceApp.Scripts.Domain.Die
+{
+    public enum DieAligningMode
+    {
+        Linear,
+        Accelerating
+    }
+}

@@ -1,0 +1,10 @@
+namespace Assets.DiceApp.Scripts.Domain.Die
+{
+    public enum DieStateCode
+    {
+        Despawned,
+        Aligning,
+        Rolling,
+        Lifting
+    }
+}

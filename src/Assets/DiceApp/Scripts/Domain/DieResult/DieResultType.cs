@@ -1,0 +1,14 @@
+namespace Assets.DiceApp.Scripts.Domain.DieResult
+{
+    public enum DieResultType
+    {
+        Number,
+        Success,
+        Failure,
+        Advantage,
+        Threat,
+        Triumph,
+        Despair,
+        Explosion
+    }
+}

@@ -1,0 +1,10 @@
+namespace Assets.DiceApp.Scripts.Domain.ResultRules
+{
+    public enum ResultRuleCode
+    {
+        GenesysAddSuccessForTriumph,
+        GenesysAddFailureForDespair,
+        GenesysSubtractFailures,
+        GenesysSubtractThreats
+    }
+}

@@ -1,0 +1,7 @@
+namespace Assets.DiceApp.Scripts.Metadata
+{
+    public interface IResourceReference
+    {
+        string ResourcePath { get; set; }
+    }
+}

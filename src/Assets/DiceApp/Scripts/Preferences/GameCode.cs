@@ -1,0 +1,8 @@
+namespace Assets.DiceApp.Scripts.Preferences
+{
+    public enum GameCode
+    {
+        ExampleDice,
+        Genesys
+    }
+}

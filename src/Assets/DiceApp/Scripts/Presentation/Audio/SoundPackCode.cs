@@ -1,0 +1,8 @@
+namespace Assets.DiceApp.Scripts.Presentation.Audio
+{
+    public enum SoundPackCode
+    {
+        Standard,
+        Retro
+    }
+}

@@ -1,0 +1,9 @@
+namespace Assets.DiceApp.Scripts.Presentation.MainScreen
+{
+    public enum TraceSelectionMode
+    {
+        None,
+        Selecting,
+        Deselecting
+    }
+}

@@ -1,0 +1,8 @@
+namespace Assets.DiceApp.Scripts.Presentation.Table
+{
+    public enum WallpaperCode
+    {
+        Example,
+        Felt
+    }
+}

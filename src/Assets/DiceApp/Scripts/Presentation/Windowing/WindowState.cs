@@ -1,0 +1,10 @@
+namespace Assets.DiceApp.Scripts.Presentation.Windowing
+{
+    public enum WindowState
+    {
+        Closed,
+        Opening,
+        Open,
+        Closing
+    }
+}

@@ -1,0 +1,98 @@
+// Stand-in for Unity's UnityEngine.Component: something attached to a GameObject, sharing its name and transform.
+using System;
+
+namespace UnityEngine
+{
+    public class Component : Object
+    {
+        internal GameObject owner;
+
+        public GameObject gameObject
+        {
+            get { return owner; }
+        }
+
+        public Transform transform
+        {
+            get { return owner.transform; }
+        }
+
+        internal override string GetName()
+        {
+            return owner != null ? owner.name : base.GetName();
+        }
+
+        internal override void SetName(string value)
+        {
+            if (owner != null)
+            {
+                owner.name = value;
+            }
+            else
+            {
+                base.SetName(value);
+            }
+        }
+
+        public T GetComponent<T>()
+        {
+            return owner.GetComponent<T>();
+        }
+
+        public Component GetComponent(Type type)
+        {
+            return owner.GetComponent(type);
+        }
+
+        public bool TryGetComponent<T>(out T component)
+        {
+            return owner.TryGetComponent(out component);
+        }
+
+        public T[] GetComponents<T>()
+        {
+            return owner.GetComponents<T>();
+        }
+
+        public T GetComponentInChildren<T>(bool includeInactive = false)
+        {
+            return owner.GetComponentInChildren<T>(includeInactive);
+        }
+
+        public T[] GetComponentsInChildren<T>(bool includeInactive = false)
+        {
+            return owner.GetComponentsInChildren<T>(includeInactive);
+        }
+
+        public T GetComponentInParent<T>()
+        {
+            return owner.GetComponentInParent<T>();
+        }
+
+        public void SendMessage(string methodName)
+        {
+            owner.SendMessage(methodName);
+        }
+
+        public void SendMessage(string methodName, object value)
+        {
+            owner.SendMessage(methodName, value);
+        }
+
+        public void SendMessage(string methodName, SendMessageOptions options)
+        {
+            owner.SendMessage(methodName, options);
+        }
+
+        public void SendMessage(string methodName, object value, SendMessageOptions options)
+        {
+            owner.SendMessage(methodName, value, options);
+        }
+    }
+
+    public enum SendMessageOptions
+    {
+        RequireReceiver = 0,
+        DontRequireReceiver = 1
+    }
+}

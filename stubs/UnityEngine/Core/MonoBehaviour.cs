@@ -1,0 +1,41 @@
+// Stand-in for Unity's UnityEngine.MonoBehaviour: a script component. Its messages (Awake, OnEnable, Start, Update,
+// FixedUpdate, LateUpdate, OnDisable, OnDestroy, ...) are found by name and called by the stand-in's Lifecycle.
+using System.Collections;
+using UnityEngine.StandIn;
+
+namespace UnityEngine
+{
+    public class MonoBehaviour : Behaviour
+    {
+        internal bool awoken;
+        internal bool enableCalled;
+        internal bool started;
+        internal bool held;
+        internal int awakeSequence;
+
+        public Coroutine StartCoroutine(IEnumerator routine)
+        {
+            return Coroutines.Start(this, routine);
+        }
+
+        public void StopCoroutine(Coroutine routine)
+        {
+            Coroutines.Stop(routine);
+        }
+
+        public void StopCoroutine(IEnumerator routine)
+        {
+            Coroutines.Stop(this, routine);
+        }
+
+        public void StopAllCoroutines()
+        {
+            Coroutines.StopAll(this);
+        }
+
+        public static void print(object message)
+        {
+            Debug.Log(message);
+        }
+    }
+}

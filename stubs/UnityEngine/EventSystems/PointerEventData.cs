@@ -1,0 +1,28 @@
+// Stand-in for Unity's UnityEngine.EventSystems.BaseEventData and PointerEventData: one pointer's state as the event
+// system hands it to the handlers (filled in by the stand-in's Driver).
+namespace UnityEngine.EventSystems
+{
+    public class BaseEventData
+    {
+    }
+
+    public class PointerEventData : BaseEventData
+    {
+        // Unity's constructor takes the EventSystem; the stand-in has none.
+        public PointerEventData()
+        {
+        }
+
+        // Screen position of the pointer now.
+        public Vector2 position { get; set; }
+
+        // Screen position where the pointer went down.
+        public Vector2 pressPosition { get; set; }
+
+        // Movement since the previous pointer event.
+        public Vector2 delta { get; set; }
+
+        // True while a drag is going on: from after OnBeginDrag until after OnEndDrag.
+        public bool dragging { get; set; }
+    }
+}

@@ -1,0 +1,12 @@
+// Stand-in for Unity's UnityEngine.Rendering namespace: src/ imports it (DieFadeEffect) without using any of its
+// types; this one real enum of it lets the import resolve. Nothing reads it.
+namespace UnityEngine.Rendering
+{
+    public enum ShadowCastingMode
+    {
+        Off = 0,
+        On = 1,
+        TwoSided = 2,
+        ShadowsOnly = 3
+    }
+}

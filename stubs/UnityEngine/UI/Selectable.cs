@@ -1,0 +1,50 @@
+// Stand-in for Unity's UnityEngine.UI.Selectable: the base of the interactive UI controls (interactable, Select).
+// Its pointer handlers only select it on press; visual transitions are not modelled.
+using UnityEngine.EventSystems;
+using UnityEngine.StandIn;
+
+namespace UnityEngine.UI
+{
+    public class Selectable : UIBehaviour, IPointerDownHandler, IPointerUpHandler, IPointerEnterHandler, IPointerExitHandler
+    {
+        [SerializeField]
+        private bool m_Interactable = true;
+
+        public bool interactable
+        {
+            get { return m_Interactable; }
+            set { m_Interactable = value; }
+        }
+
+        public virtual bool IsInteractable()
+        {
+            return m_Interactable;
+        }
+
+        // Makes this the event system's selected object (the stand-in keeps it in Driver.SelectedObject).
+        public virtual void Select()
+        {
+            Driver.SelectedObject = gameObject;
+        }
+
+        public virtual void OnPointerDown(PointerEventData eventData)
+        {
+            if (IsActive() && IsInteractable())
+            {
+                Select();
+            }
+        }
+
+        public virtual void OnPointerUp(PointerEventData eventData)
+        {
+        }
+
+        public virtual void OnPointerEnter(PointerEventData eventData)
+        {
+        }
+
+        public virtual void OnPointerExit(PointerEventData eventData)
+        {
+        }
+    }
+}
