@@ -4,50 +4,65 @@ using UnityEngine;
 
 namespace Assets.DiceApp.Scripts.Utility
 {
-    public class Pool<T, TSpawnInfo> where T : Component, ISpawnable<TSpawnInfo>
+    public class Pool<TKey, T, TSpawnInfo> where T : Component, ISpawnable<TSpawnInfo>
     {
-        private readonly Func<T> createItem;
+        private readonly Func<TKey, T> createItem;
         private readonly Transform parent;
-        private readonly Stack<T> availableItems = new Stack<T>();
+        private readonly Dictionary<TKey, Stack<T>> availableItems = new Dictionary<TKey, Stack<T>>();
 
-        public Pool(Func<T> createItem, Transform parent)
+        public Pool(Func<TKey, T> createItem, Transform parent)
         {
             this.createItem = createItem;
             this.parent = parent;
         }
 
-        public int AvailableCount => availableItems.Count;
+        public bool IsEmpty(TKey key)
+        {
+            return GetAvailableItems(key).Count == 0;
+        }
 
-        public void AddCapacity(int count)
+        public void AddCapacity(TKey key, int count)
         {
             for (int i = 0; i < count; i++)
             {
-                T item = createItem();
+                T item = createItem(key);
                 item.transform.SetParent(parent, false);
                 item.gameObject.SetActive(false);
 
-                availableItems.Push(item);
+                GetAvailableItems(key).Push(item);
             }
         }
 
-        public T Spawn(TSpawnInfo spawnInfo)
+        public T Spawn(TKey key, TSpawnInfo spawnInfo)
         {
-            if (availableItems.Count == 0)
+            if (IsEmpty(key))
             {
                 // The pool is empty.
                 return null;
             }
 
-            T item = availableItems.Pop();
+            T item = GetAvailableItems(key).Pop();
             item.OnSpawn(spawnInfo);
 
             return item;
         }
 
-        public void Despawn(T item)
+        public void Despawn(TKey key, T item)
         {
             item.OnDespawn();
-            availableItems.Push(item);
+            GetAvailableItems(key).Push(item);
+        }
+
+        private Stack<T> GetAvailableItems(TKey key)
+        {
+            Stack<T> items;
+            if (!availableItems.TryGetValue(key, out items))
+            {
+                items = new Stack<T>();
+                availableItems.Add(key, items);
+            }
+
+            return items;
         }
     }
 }

@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using Assets.DiceApp.Scripts.Utility;
 using UnityEngine;
 
@@ -7,21 +6,18 @@ namespace Assets.DiceApp.Scripts.Domain.Die
 {
     public class DieSpawner : MonoBehaviour
     {
-        private readonly Dictionary<DieType, Pool<DieFacade, DieSpawnInfo>> pools = new Dictionary<DieType, Pool<DieFacade, DieSpawnInfo>>();
-
         private IdGenerator<DieId> dieIdGenerator;
-        private Func<DieType, DieFacade> createDie;
+        private Pool<DieType, DieFacade, DieSpawnInfo> pool;
 
         public void Construct(IdGenerator<DieId> dieIdGenerator, Func<DieType, DieFacade> createDie)
         {
             this.dieIdGenerator = dieIdGenerator;
-            this.createDie = createDie;
+            this.pool = new Pool<DieType, DieFacade, DieSpawnInfo>(createDie, transform);
         }
 
         public DieFacade Spawn(DieType dieType, Vector3 position, Quaternion rotation)
         {
-            Pool<DieFacade, DieSpawnInfo> pool = GetPool(dieType);
-            if (pool.AvailableCount == 0)
+            if (pool.IsEmpty(dieType))
             {
                 return null;
             }
@@ -33,29 +29,17 @@ namespace Assets.DiceApp.Scripts.Domain.Die
                 Rotation = rotation
             };
 
-            return pool.Spawn(spawnInfo);
+            return pool.Spawn(dieType, spawnInfo);
         }
 
         public void Despawn(DieType dieType, DieFacade die)
         {
-            GetPool(dieType).Despawn(die);
+            pool.Despawn(dieType, die);
         }
 
         public void AddCapacity(DieType dieType, int count)
         {
-            GetPool(dieType).AddCapacity(count);
-        }
-
-        private Pool<DieFacade, DieSpawnInfo> GetPool(DieType dieType)
-        {
-            Pool<DieFacade, DieSpawnInfo> pool;
-            if (!pools.TryGetValue(dieType, out pool))
-            {
-                pool = new Pool<DieFacade, DieSpawnInfo>(() => createDie(dieType), transform);
-                pools.Add(dieType, pool);
-            }
-
-            return pool;
+            pool.AddCapacity(dieType, count);
         }
     }
 }
