@@ -7,10 +7,6 @@ namespace Assets.DiceApp.Scripts.Domain.Die
         private readonly Transform transform;
         private readonly Rigidbody rigidbody;
 
-        // Velocities given while the body is locked (kinematic), applied when it is unlocked.
-        private Vector3 velocity;
-        private Vector3 angularVelocity;
-
         public DiePhysics(Transform transform, Rigidbody rigidbody)
         {
             this.transform = transform;
@@ -32,36 +28,19 @@ namespace Assets.DiceApp.Scripts.Domain.Die
         public Vector3 Velocity
         {
             get => rigidbody.velocity;
-            set
-            {
-                velocity = value;
-                rigidbody.velocity = value;
-            }
+            set => rigidbody.velocity = value;
         }
 
         public Vector3 AngularVelocity
         {
             get => rigidbody.angularVelocity;
-            set
-            {
-                angularVelocity = value;
-                rigidbody.angularVelocity = value;
-            }
+            set => rigidbody.angularVelocity = value;
         }
 
         public bool IsLocked
         {
             get => rigidbody.isKinematic;
-            set
-            {
-                rigidbody.isKinematic = value;
-
-                if (!value)
-                {
-                    rigidbody.velocity = velocity;
-                    rigidbody.angularVelocity = angularVelocity;
-                }
-            }
+            set => rigidbody.isKinematic = value;
         }
     }
 }
