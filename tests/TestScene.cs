@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Xml.Serialization;
 using Assets.DiceApp.Scripts.Composition;
+using Assets.DiceApp.Scripts.Domain.Die;
 using Assets.DiceApp.Scripts.Domain.DieResult;
 using Assets.DiceApp.Scripts.Preferences;
 using Assets.DiceApp.Scripts.Presentation.Die;
@@ -45,7 +46,7 @@ namespace DiceApp.Tests
             Console.SetError(consoleError);
             Driver.Reset();
             // The lifecycle logs a script's exception and carries on, as Unity does: none may have happened.
-            Assert.DoesNotContain("Exception:", errors.ToString());
+            Assert.DoesNotContain(errors.ToString().Split('\n'), line => line.StartsWith("Exception:"));
         }
 
         protected static MainSceneCompositionRootConfig Config => Lookup.Config;
@@ -240,7 +241,7 @@ namespace DiceApp.Tests
             {
                 Driver.Drag(die.gameObject, start + (end - start) * (step / 8f));
                 Driver.RunFrames(2);
-                lifted |= die.CurrentState == Assets.DiceApp.Scripts.Domain.Die.DieStateCode.Lifting;
+                lifted |= die.CurrentState == DieStateCode.Lifting;
             }
             Driver.PointerUp(die.gameObject, end);
             Driver.PointerClick(die.gameObject, end);

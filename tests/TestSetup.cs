@@ -1,10 +1,13 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Runtime.CompilerServices;
+using System.Xml.Serialization;
 using Assets.DiceApp.Scripts.Metadata;
 using Assets.DiceApp.Scripts.Metadata.Die;
 using Assets.DiceApp.Scripts.Metadata.Game;
 using Assets.DiceApp.Scripts.Preferences;
+using Assets.DiceApp.Scripts.Preferences.Upgrades;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -22,6 +25,7 @@ namespace DiceApp.Tests
         {
             Directory.CreateDirectory(DataFolder);
             Environment.SetEnvironmentVariable("DICEAPP_PERSISTENT_DATA_PATH", DataFolder);
+            AppDomain.CurrentDomain.ProcessExit += (sender, args) => Directory.Delete(DataFolder, true);
         }
 
         public static string PreferencesFile => PreferenceDataLoader.FilePath;
@@ -38,9 +42,9 @@ namespace DiceApp.Tests
             var games = new GameMetadataProvider(container);
             var gameDataFactory = new DefaultGamePreferenceDataFactory(games, new DieMetadataProvider(container));
             var upgrader = new PreferenceDataUpgrader(gameDataFactory, games,
-                new System.Collections.Generic.List<IPreferenceUpgrade> { new Assets.DiceApp.Scripts.Preferences.Upgrades.UpgradeToVersion1() });
+                new List<IPreferenceUpgrade> { new UpgradeToVersion1() });
             return new PreferencesService(new DefaultPreferenceDataFactory(gameDataFactory, games),
-                new PreferenceDataLoader(new System.Xml.Serialization.XmlSerializer(typeof(PreferenceData))), upgrader,
+                new PreferenceDataLoader(new XmlSerializer(typeof(PreferenceData))), upgrader,
                 new PresetNameGenerator(new PresetNameGeneratorConfig()), new PresetValidator(new PresetValidatorConfig()));
         }
     }

@@ -11,10 +11,10 @@ namespace DiceApp.Tests
     {
         public readonly List<string> Messages = new List<string>();
 
-        public void OnWindowOpening() { Messages.Add("Opening"); }
-        public void OnWindowOpen() { Messages.Add("Open"); }
-        public void OnWindowClosing() { Messages.Add("Closing"); }
-        public void OnWindowClosed() { Messages.Add("Closed"); }
+        public void OnWindowOpening() => Messages.Add("Opening");
+        public void OnWindowOpen() => Messages.Add("Open");
+        public void OnWindowClosing() => Messages.Add("Closing");
+        public void OnWindowClosed() => Messages.Add("Closed");
     }
 
     public class WindowingTests

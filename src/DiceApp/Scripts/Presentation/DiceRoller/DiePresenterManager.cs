@@ -77,7 +77,7 @@ namespace Assets.DiceApp.Scripts.Presentation.DiceRoller {
 			
 			// If no dice were available, try spawning a die that was previously despawned.
 			if (diePresenter == null) {
-				DespawnLastDisappearingDie();
+				DespawnLastDisappearingDie(dieFacade.DieType);
 				diePresenter = diePresenterSpawner.Spawn(dieFacade.DieType, dieFacade);
 			}
 		
@@ -103,8 +103,8 @@ namespace Assets.DiceApp.Scripts.Presentation.DiceRoller {
 			}
 		}
 		
-		private void DespawnLastDisappearingDie() {
-			var die = disappearingDice.OrderBy((die2) => die2.DisappearingTime).Reverse().FirstOrDefault();
+		private void DespawnLastDisappearingDie(DieType dieType) {
+			var die = disappearingDice.Where((die2) => die2.DieType == dieType).OrderBy((die2) => die2.DisappearingTime).Reverse().FirstOrDefault();
 			if (die != null) {
 				FinishDisappearingDie(die);
 			}
