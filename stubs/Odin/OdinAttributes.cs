@@ -1,5 +1,5 @@
 // Stand-in for Odin Inspector's Sirenix.OdinInspector attributes: they only lay out Unity's editor, so here they
-// keep their arguments and do nothing.
+// take their arguments and do nothing.
 using System;
 
 namespace Sirenix.OdinInspector
@@ -8,36 +8,15 @@ namespace Sirenix.OdinInspector
     [AttributeUsage(AttributeTargets.All, AllowMultiple = true, Inherited = true)]
     public sealed class FoldoutGroupAttribute : Attribute
     {
-        public FoldoutGroupAttribute(string groupName, bool expanded, float order = 0f)
+        public FoldoutGroupAttribute(string groupName, bool expanded)
         {
-            this.GroupName = groupName;
-            this.Expanded = expanded;
-            this.Order = order;
         }
-
-        public FoldoutGroupAttribute(string groupName, float order = 0f)
-        {
-            this.GroupName = groupName;
-            this.Order = order;
-        }
-
-        public string GroupName { get; }
-        public bool Expanded { get; set; }
-        public float Order { get; set; }
     }
 
     // Lays members out side by side in the inspector.
     [AttributeUsage(AttributeTargets.All, AllowMultiple = true, Inherited = true)]
     public sealed class HorizontalGroupAttribute : Attribute
     {
-        public HorizontalGroupAttribute(string group = "_DefaultHorizontalGroup", float width = 0f)
-        {
-            this.GroupName = group;
-            this.Width = width;
-        }
-
-        public string GroupName { get; }
-        public float Width { get; set; }
     }
 
     // Puts a member on a tab of the inspector.
@@ -46,33 +25,23 @@ namespace Sirenix.OdinInspector
     {
         public TabGroupAttribute(string tab)
         {
-            this.TabName = tab;
         }
-
-        public string TabName { get; }
     }
 
     // Shows a referenced object's own inspector inline.
     [AttributeUsage(AttributeTargets.All, AllowMultiple = false, Inherited = true)]
     public sealed class InlineEditorAttribute : Attribute
     {
-        public InlineEditorAttribute(InlineEditorModes inlineEditorMode = InlineEditorModes.GUIOnly)
+        public InlineEditorAttribute(InlineEditorModes inlineEditorMode)
         {
-            this.InlineEditorMode = inlineEditorMode;
         }
 
-        public InlineEditorModes InlineEditorMode { get; }
         public bool Expanded { get; set; }
     }
 
     public enum InlineEditorModes
     {
-        GUIOnly,
-        GUIAndHeader,
-        GUIAndPreview,
-        SmallPreview,
-        LargePreview,
-        FullEditor
+        GUIOnly
     }
 
     // Shows a value as a label, not an editable field.

@@ -75,17 +75,6 @@ namespace UnityEngine.StandIn
             }
         }
 
-        internal static void Stop(MonoBehaviour owner, IEnumerator routine)
-        {
-            foreach (Coroutine coroutine in running.ToArray())
-            {
-                if (coroutine.owner == owner && coroutine.routine == routine)
-                {
-                    Stop(coroutine);
-                }
-            }
-        }
-
         internal static void StopAll(MonoBehaviour owner)
         {
             foreach (Coroutine coroutine in running.ToArray())

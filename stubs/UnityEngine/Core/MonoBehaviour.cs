@@ -17,25 +17,5 @@ namespace UnityEngine
         {
             return Coroutines.Start(this, routine);
         }
-
-        public void StopCoroutine(Coroutine routine)
-        {
-            Coroutines.Stop(routine);
-        }
-
-        public void StopCoroutine(IEnumerator routine)
-        {
-            Coroutines.Stop(this, routine);
-        }
-
-        public void StopAllCoroutines()
-        {
-            Coroutines.StopAll(this);
-        }
-
-        public static void print(object message)
-        {
-            Debug.Log(message);
-        }
     }
 }

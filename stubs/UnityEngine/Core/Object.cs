@@ -30,11 +30,6 @@ namespace UnityEngine
             objectName = value ?? string.Empty;
         }
 
-        public int GetInstanceID()
-        {
-            return instanceId;
-        }
-
         public override string ToString()
         {
             return name + " (" + GetType().FullName + ")";
@@ -111,14 +106,6 @@ namespace UnityEngine
             if (!IsNull(obj))
             {
                 Lifecycle.ScheduleDestroy(obj);
-            }
-        }
-
-        public static void DestroyImmediate(Object obj)
-        {
-            if (!IsNull(obj))
-            {
-                Lifecycle.DestroyNow(obj);
             }
         }
 

@@ -11,7 +11,6 @@ namespace UnityEngine
     public class Rigidbody : Component
     {
         public bool isKinematic;
-        public bool useGravity = true;
         public Vector3 velocity;
         public Vector3 angularVelocity;
 
@@ -36,16 +35,12 @@ namespace UnityEngine
 
     public class Collision
     {
-        internal Collision(GameObject other, Collider collider, Vector3 relativeVelocity)
+        internal Collision(GameObject other)
         {
             gameObject = other;
-            this.collider = collider;
-            this.relativeVelocity = relativeVelocity;
         }
 
         public GameObject gameObject { get; }
-        public Collider collider { get; }
-        public Vector3 relativeVelocity { get; }
 
         public Transform transform
         {
@@ -148,8 +143,8 @@ namespace UnityEngine.StandIn
                     }
                     if (!contacts.Contains((a, b)))
                     {
-                        a.gameObject.SendMessage("OnCollisionEnter", new Collision(b.gameObject, b.GetComponentInChildren<Collider>(), relativeVelocity), SendMessageOptions.DontRequireReceiver);
-                        b.gameObject.SendMessage("OnCollisionEnter", new Collision(a.gameObject, a.GetComponentInChildren<Collider>(), -relativeVelocity), SendMessageOptions.DontRequireReceiver);
+                        a.gameObject.SendMessage("OnCollisionEnter", new Collision(b.gameObject), SendMessageOptions.DontRequireReceiver);
+                        b.gameObject.SendMessage("OnCollisionEnter", new Collision(a.gameObject), SendMessageOptions.DontRequireReceiver);
                     }
                 }
             }
@@ -164,10 +159,7 @@ namespace UnityEngine.StandIn
         private static void Step(Rigidbody body, bool collides, float deltaTime)
         {
             Transform transform = body.transform;
-            if (body.useGravity)
-            {
-                body.velocity += new Vector3(0f, Gravity * deltaTime, 0f);
-            }
+            body.velocity += new Vector3(0f, Gravity * deltaTime, 0f);
             Vector3 position = transform.position + body.velocity * deltaTime;
             float speed = body.angularVelocity.magnitude;
             if (speed > 0f)
@@ -209,12 +201,11 @@ namespace UnityEngine.StandIn
                 velocity = Vector3.zero;
                 body.angularVelocity = Vector3.zero;
             }
-            Vector3 relativeVelocity = body.velocity;
             body.velocity = velocity;
             body.grounded = velocity.y <= 0f;
             if (touchDown)
             {
-                var collision = new Collision(Ground, Ground.GetComponent<Collider>(), -relativeVelocity);
+                var collision = new Collision(Ground);
                 body.gameObject.SendMessage("OnCollisionEnter", collision, SendMessageOptions.DontRequireReceiver);
             }
         }

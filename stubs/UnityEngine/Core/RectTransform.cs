@@ -1,11 +1,10 @@
 // Stand-in for Unity's UnityEngine.RectTransform: a UI Transform with a size. Anchors are taken as centred on the
-// parent, so anchoredPosition is the local x/y position; rect is the size around the pivot.
+// parent, so anchoredPosition is the local x/y position; rect is the size around its centre.
 namespace UnityEngine
 {
     public sealed class RectTransform : Transform
     {
         public Vector2 sizeDelta { get; set; } = new Vector2(100f, 100f);
-        public Vector2 pivot { get; set; } = new Vector2(0.5f, 0.5f);
 
         public Vector2 anchoredPosition
         {
@@ -18,7 +17,7 @@ namespace UnityEngine
             get
             {
                 Vector2 size = sizeDelta;
-                return new Rect(-pivot.x * size.x, -pivot.y * size.y, size.x, size.y);
+                return new Rect(-0.5f * size.x, -0.5f * size.y, size.x, size.y);
             }
         }
     }

@@ -22,15 +22,5 @@ namespace UnityEngine
         {
             get { return FrameDuration; }
         }
-
-        public static float unscaledTime
-        {
-            get { return time; }
-        }
-
-        public static float unscaledDeltaTime
-        {
-            get { return FrameDuration; }
-        }
     }
 }

@@ -26,16 +26,6 @@ namespace UnityEngine
             get { return children.Count; }
         }
 
-        public Transform GetChild(int index)
-        {
-            return children[index];
-        }
-
-        public int GetSiblingIndex()
-        {
-            return parentTransform == null ? 0 : parentTransform.children.IndexOf(this);
-        }
-
         public IEnumerator GetEnumerator()
         {
             return children.ToArray().GetEnumerator();
@@ -163,26 +153,10 @@ namespace UnityEngine
             return Divide(Quaternion.Inverse(localRotation) * (inParent - localPosition), localScale);
         }
 
-        public Vector3 TransformVector(Vector3 vector)
-        {
-            Vector3 inParent = localRotation * Vector3.Scale(localScale, vector);
-            return parentTransform == null ? inParent : parentTransform.TransformVector(inParent);
-        }
-
         public Vector3 InverseTransformVector(Vector3 vector)
         {
             Vector3 inParent = parentTransform == null ? vector : parentTransform.InverseTransformVector(vector);
             return Divide(Quaternion.Inverse(localRotation) * inParent, localScale);
-        }
-
-        public Vector3 TransformDirection(Vector3 direction)
-        {
-            return rotation * direction;
-        }
-
-        public Vector3 InverseTransformDirection(Vector3 direction)
-        {
-            return Quaternion.Inverse(rotation) * direction;
         }
 
         private static Vector3 Divide(Vector3 a, Vector3 b)

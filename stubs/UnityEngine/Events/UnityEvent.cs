@@ -12,11 +12,6 @@ namespace UnityEngine.Events
             AddRuntimeCall(call);
         }
 
-        public void RemoveListener(UnityAction call)
-        {
-            RemoveRuntimeCall(call);
-        }
-
         public void Invoke()
         {
             Delegate[] runtime = GetRuntimeCallsSnapshot();
@@ -39,11 +34,6 @@ namespace UnityEngine.Events
         public void AddListener(UnityAction<T0> call)
         {
             AddRuntimeCall(call);
-        }
-
-        public void RemoveListener(UnityAction<T0> call)
-        {
-            RemoveRuntimeCall(call);
         }
 
         public void Invoke(T0 arg0)

@@ -54,27 +54,6 @@ namespace UnityEngine.Events
             AddPersistentCall(new PersistentCall { target = target, methodName = methodName, mode = PersistentListenerMode.Bool, boolArgument = argument });
         }
 
-        public int GetPersistentEventCount()
-        {
-            return PersistentCalls.Count;
-        }
-
-        public Object GetPersistentTarget(int index)
-        {
-            return PersistentCalls[index].target;
-        }
-
-        public string GetPersistentMethodName(int index)
-        {
-            return PersistentCalls[index].methodName;
-        }
-
-        // Removes the listeners added from script; persistent ones stay, as in Unity.
-        public void RemoveAllListeners()
-        {
-            RuntimeCalls.Clear();
-        }
-
         private List<PersistentCall> PersistentCalls
         {
             get { return persistentCalls ?? (persistentCalls = new List<PersistentCall>()); }
@@ -91,11 +70,6 @@ namespace UnityEngine.Events
             {
                 RuntimeCalls.Add(call);
             }
-        }
-
-        internal void RemoveRuntimeCall(Delegate call)
-        {
-            RuntimeCalls.RemoveAll(existing => existing.Equals(call));
         }
 
         // Persistent listeners first (those whose target was destroyed are skipped), then runtime ones; listeners

@@ -33,11 +33,6 @@ namespace UnityEngine
             set { planeDistance = value; }
         }
 
-        public float GetDistanceToPoint(Vector3 point)
-        {
-            return Vector3.Dot(planeNormal, point) + planeDistance;
-        }
-
         // enter = the distance along the ray to the plane. False, with enter 0, when the ray runs parallel to the plane;
         // false, with a negative enter, when the plane lies behind the ray's origin.
         public bool Raycast(Ray ray, out float enter)

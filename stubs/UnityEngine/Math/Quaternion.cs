@@ -31,12 +31,6 @@ namespace UnityEngine
         public Vector3 eulerAngles
         {
             get { return ToEulerAngles(Normalize(this)); }
-            set { this = Euler(value); }
-        }
-
-        public Quaternion normalized
-        {
-            get { return Normalize(this); }
         }
 
         public static Quaternion Normalize(Quaternion q)
@@ -118,47 +112,9 @@ namespace UnityEngine
             return Normalize(new Quaternion(cross.x, cross.y, cross.z, 1f + cosine));
         }
 
-        // The rotation whose forward (z) is forward and whose up (y) leans towards upwards.
-        public static Quaternion LookRotation(Vector3 forward, Vector3 upwards)
-        {
-            Vector3 zAxis = forward.normalized;
-            if (zAxis.sqrMagnitude == 0f)
-            {
-                return identity;
-            }
-            Vector3 xAxis = Vector3.Cross(upwards, zAxis);
-            if (xAxis.sqrMagnitude < 1e-12f)
-            {
-                return FromToRotation(Vector3.forward, zAxis);
-            }
-            xAxis = xAxis.normalized;
-            Vector3 yAxis = Vector3.Cross(zAxis, xAxis);
-            return FromAxes(xAxis, yAxis, zAxis);
-        }
-
-        public static Quaternion LookRotation(Vector3 forward)
-        {
-            return LookRotation(forward, Vector3.up);
-        }
-
-        // The angle in degrees between the two rotations.
-        public static float Angle(Quaternion a, Quaternion b)
-        {
-            float dot = Math.Min(Math.Abs(Dot(a, b)), 1f);
-            if (dot > 1f - DotEpsilon)
-            {
-                return 0f;
-            }
-            return (float)Math.Acos(dot) * 2f * Mathf.Rad2Deg;
-        }
-
         public static Quaternion Slerp(Quaternion a, Quaternion b, float t)
         {
-            return SlerpUnclamped(a, b, Mathf.Clamp01(t));
-        }
-
-        public static Quaternion SlerpUnclamped(Quaternion a, Quaternion b, float t)
-        {
+            t = Mathf.Clamp01(t);
             Quaternion from = Normalize(a);
             Quaternion to = Normalize(b);
             float cosine = Dot(from, to);
@@ -190,17 +146,6 @@ namespace UnityEngine
                 from.w * fromWeight + to.w * toWeight));
         }
 
-        public static Quaternion Lerp(Quaternion a, Quaternion b, float t)
-        {
-            t = Mathf.Clamp01(t);
-            float sign = Dot(a, b) < 0f ? -1f : 1f;
-            return Normalize(new Quaternion(
-                a.x + (sign * b.x - a.x) * t,
-                a.y + (sign * b.y - a.y) * t,
-                a.z + (sign * b.z - a.z) * t,
-                a.w + (sign * b.w - a.w) * t));
-        }
-
         // lhs * rhs applies rhs first, then lhs.
         public static Quaternion operator *(Quaternion lhs, Quaternion rhs)
         {
@@ -217,17 +162,6 @@ namespace UnityEngine
             Vector3 axis = new Vector3(rotation.x, rotation.y, rotation.z);
             Vector3 twiceCross = 2f * Vector3.Cross(axis, point);
             return point + rotation.w * twiceCross + Vector3.Cross(axis, twiceCross);
-        }
-
-        // Equal when the rotations are (nearly) the same: the dot product is close to 1.
-        public static bool operator ==(Quaternion a, Quaternion b)
-        {
-            return Dot(a, b) > 1f - DotEpsilon;
-        }
-
-        public static bool operator !=(Quaternion a, Quaternion b)
-        {
-            return !(a == b);
         }
 
         public bool Equals(Quaternion other)
@@ -248,38 +182,6 @@ namespace UnityEngine
         public override string ToString()
         {
             return string.Format(CultureInfo.InvariantCulture, "({0:F5}, {1:F5}, {2:F5}, {3:F5})", x, y, z, w);
-        }
-
-        private static Quaternion FromAxes(Vector3 xAxis, Vector3 yAxis, Vector3 zAxis)
-        {
-            // The columns of the rotation matrix are the three axes.
-            float m00 = xAxis.x, m01 = yAxis.x, m02 = zAxis.x;
-            float m10 = xAxis.y, m11 = yAxis.y, m12 = zAxis.y;
-            float m20 = xAxis.z, m21 = yAxis.z, m22 = zAxis.z;
-
-            float trace = m00 + m11 + m22;
-            Quaternion q;
-            if (trace > 0f)
-            {
-                float s = (float)Math.Sqrt(trace + 1f) * 2f;
-                q = new Quaternion((m21 - m12) / s, (m02 - m20) / s, (m10 - m01) / s, 0.25f * s);
-            }
-            else if (m00 > m11 && m00 > m22)
-            {
-                float s = (float)Math.Sqrt(1f + m00 - m11 - m22) * 2f;
-                q = new Quaternion(0.25f * s, (m01 + m10) / s, (m02 + m20) / s, (m21 - m12) / s);
-            }
-            else if (m11 > m22)
-            {
-                float s = (float)Math.Sqrt(1f + m11 - m00 - m22) * 2f;
-                q = new Quaternion((m01 + m10) / s, 0.25f * s, (m12 + m21) / s, (m02 - m20) / s);
-            }
-            else
-            {
-                float s = (float)Math.Sqrt(1f + m22 - m00 - m11) * 2f;
-                q = new Quaternion((m02 + m20) / s, (m12 + m21) / s, 0.25f * s, (m10 - m01) / s);
-            }
-            return Normalize(q);
         }
 
         private static Vector3 ToEulerAngles(Quaternion q)

@@ -28,11 +28,6 @@ namespace UnityEngine
             set { rayDirection = value.normalized; }
         }
 
-        public Vector3 GetPoint(float distance)
-        {
-            return rayOrigin + rayDirection * distance;
-        }
-
         public override string ToString()
         {
             return string.Format(CultureInfo.InvariantCulture, "Origin: {0}, Dir: {1}", rayOrigin, rayDirection);

@@ -17,21 +17,6 @@ namespace UnityEngine
             set { m_OrthographicSize = value; }
         }
 
-        public bool orthographic
-        {
-            get { return true; }
-        }
-
-        public int pixelWidth
-        {
-            get { return ScreenWidth; }
-        }
-
-        public int pixelHeight
-        {
-            get { return ScreenHeight; }
-        }
-
         // The downward ray through the screen point (z of the point is not used).
         public Ray ScreenPointToRay(Vector3 position)
         {

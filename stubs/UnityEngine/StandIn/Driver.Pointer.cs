@@ -57,12 +57,6 @@ namespace UnityEngine.StandIn
             Deliver<IPointerEnterHandler>(target, handler => handler.OnPointerEnter(pointer));
         }
 
-        public static void PointerExit(GameObject target, Vector2 screenPosition)
-        {
-            Move(screenPosition);
-            Deliver<IPointerExitHandler>(target, handler => handler.OnPointerExit(pointer));
-        }
-
         // OnBeginDrag sees dragging false; from then on it is true (whether or not anything handled BeginDrag).
         public static void BeginDrag(GameObject target, Vector2 screenPosition)
         {

@@ -34,16 +34,6 @@ namespace UnityEngine.UI
             Toggles.Remove(toggle);
         }
 
-        public bool AnyTogglesOn()
-        {
-            return Toggles.Any(toggle => toggle != null && toggle.isOn);
-        }
-
-        public IEnumerable<Toggle> ActiveToggles()
-        {
-            return Toggles.Where(toggle => toggle != null && toggle.isOn).ToList();
-        }
-
         internal bool AnyOtherToggleOn(Toggle except)
         {
             return Toggles.Any(toggle => toggle != null && toggle != except && toggle.isOn);
