@@ -126,6 +126,12 @@ namespace DiceApp.Example
             {
                 throw new ArgumentException("no active object at " + words[1]);
             }
+            // An open dialog's scrim covers everything beneath it.
+            var dialog = Lookup.Config?.DialogManager.GetTopOpenDialog();
+            if (dialog != null && found.GetComponentInParent<Window>() != dialog)
+            {
+                throw new ArgumentException(words[1] + " is covered by the " + dialog.name + " dialog");
+            }
             return found;
         }
 
