@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
+using Assets.DiceApp.Scripts.Presentation.MainScreen;
 using Assets.DiceApp.Scripts.Presentation.Windowing;
 using UnityEngine;
 using UnityEngine.StandIn;

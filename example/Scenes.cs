@@ -79,7 +79,7 @@ namespace DiceApp.Example
             config.GlobalEventHandler = Child(systems, "GlobalEventHandler").AddComponent<GlobalEventHandler>();
             config.AudioPlayer = Child(systems, "AudioPlayer").AddComponent<AudioPlayer>();
 
-            // World: a top-down camera over the table (see /work/notes/table.md) and the dice roller at the origin.
+            // World: a top-down camera over the table and the dice roller at the origin.
             var cameraObject = new GameObject("MainCamera");
             cameraObject.transform.position = new Vector3(0f, 20f, 0f);
             cameraObject.transform.rotation = Quaternion.Euler(90f, 0f, 0f);
@@ -89,7 +89,7 @@ namespace DiceApp.Example
             config.TablePresenter = new GameObject("Table").AddComponent<TablePresenter>();
             config.TablePresenter.MeshRenderer = config.TablePresenter.gameObject.AddComponent<MeshRenderer>();
             config.TablePresenter.MeshRenderer.material = new Material { name = "Table" };
-            config.TablePresenter.gameObject.AddComponent<BoxCollider>().size = new Vector3(8f, 0.1f, 14f);
+            config.TablePresenter.gameObject.AddComponent<BoxCollider>();
 
             config.DiceRollerPosition = Vector3.zero;
             config.DiceRollerPresenter = Sounds(new GameObject("Dice").AddComponent<DiceRollerPresenter>());
@@ -163,7 +163,7 @@ namespace DiceApp.Example
             var credits = Screen<CreditsScreenPresenter>(canvas, screens, ScreenCode.Credits, ScreenCode.Main);
             config.CreditsScreenPresenter = credits;
             Button(credits.transform, "UpButton", credits, "OnClickUpButton");
-            Text(credits.transform, "Message", "Dice App, ported to .NET.");
+            Text(credits.transform, "Message", "Dice App");
 
             BuildDialogs(config, canvas, dialogs);
             BuildPrefabs(config);

@@ -17,7 +17,7 @@ using Xunit;
 
 namespace DiceApp.Tests
 {
-    // One test a job of ../shared/GAPS.md, each through the Main scene as a user would use it.
+    // One test a job of the app, each through the Main scene as a user would use it.
     public class JobTests : SceneTest
     {
         private const string Navigation = "Canvas/Main/NavigationButton";

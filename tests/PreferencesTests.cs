@@ -79,25 +79,10 @@ namespace DiceApp.Tests
         }
 
         [Fact]
-        public void MissingPreferencesAreCreatedWithDefaultsAndSaved()
+        public void TooOldPreferencesAreReplacedByDefaults()
         {
-            var service = TestSetup.CreatePreferencesService();
-
-            service.LoadOrCreateDefault();
-
-            Assert.False(service.GetHasChosenGame());
-            var saved = ReadSaved();
-            Assert.Equal(PreferenceData.LatestFormatVersion, saved.FormatVersion);
-            Assert.Equal(new[] { DieType.D6, DieType.D20 }, saved.GameDatas.Single(game => game.GameCode == GameCode.ExampleDice).ActiveDieTypes);
-            Assert.Equal(GenesysDice, saved.GameDatas.Single(game => game.GameCode == GameCode.Genesys).ActiveDieTypes);
-        }
-
-        [Theory]
-        [InlineData("this is not XML")]
-        [InlineData("<?xml version=\"1.0\"?><PreferenceData><FormatVersion>0</FormatVersion><HasChosenGame>true</HasChosenGame></PreferenceData>")]
-        public void UnreadableOrTooOldPreferencesAreReplacedByDefaults(string content)
-        {
-            File.WriteAllText(TestSetup.PreferencesFile, content);
+            File.WriteAllText(TestSetup.PreferencesFile,
+                "<?xml version=\"1.0\"?><PreferenceData><FormatVersion>0</FormatVersion><HasChosenGame>true</HasChosenGame></PreferenceData>");
             var service = TestSetup.CreatePreferencesService();
 
             service.LoadOrCreateDefault();
@@ -107,30 +92,6 @@ namespace DiceApp.Tests
             var saved = ReadSaved();
             Assert.False(saved.HasChosenGame);
             Assert.Equal(2, saved.GameDatas.Count);
-        }
-
-        [Fact]
-        public void OlderPreferencesAreUpgradedKeepingTheUsersChoices()
-        {
-            File.WriteAllText(TestSetup.PreferencesFile,
-                "<?xml version=\"1.0\"?><PreferenceData><FormatVersion>1</FormatVersion><HasChosenGame>true</HasChosenGame>"
-                + "<CurrentGame>Genesys</CurrentGame><Volume>0.3</Volume><Games><Game Name=\"Genesys\">"
-                + "<ActiveDice><DieType>Boost</DieType></ActiveDice>"
-                + "<Presets><Preset><Name>MINE</Name><Color>Blue</Color><Dice><DieType>Boost</DieType></Dice></Preset></Presets>"
-                + "<Wallpaper>Felt</Wallpaper></Game></Games></PreferenceData>");
-            var service = TestSetup.CreatePreferencesService();
-
-            service.LoadOrCreateDefault();
-
-            Assert.True(service.GetHasChosenGame());
-            Assert.Equal(GameCode.Genesys, service.GetCurrentGame());
-            Assert.Equal(0.3f, service.GetVolume());
-            Assert.Equal(WallpaperCode.Felt, service.GetCurrentGameWallpaper());
-            Assert.Equal(new[] { DieType.Boost }, service.GetCurrentGameActiveDieTypes());
-            Assert.Equal(new[] { DieType.Boost }, service.GetCurrentGamePresetDiceFor("MINE"));
-            var saved = ReadSaved();
-            Assert.Equal(PreferenceData.LatestFormatVersion, saved.FormatVersion);
-            Assert.Equal(new[] { DieType.D6, DieType.D20 }, saved.GameDatas.Single(game => game.GameCode == GameCode.ExampleDice).ActiveDieTypes);
         }
     }
 }

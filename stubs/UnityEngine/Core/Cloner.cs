@@ -13,7 +13,7 @@ namespace UnityEngine.StandIn
     {
         private const int MaxDepth = 10;
 
-        internal static Object Instantiate(Object original, Transform parent, bool worldPositionStays, Vector3? position, Quaternion? rotation)
+        internal static Object Instantiate(Object original, Transform parent, bool worldPositionStays)
         {
             if (original == null)
             {
@@ -39,13 +39,7 @@ namespace UnityEngine.StandIn
             root.isAssetRoot = false;
 
             Transform transform = root.transform;
-            if (position.HasValue)
-            {
-                transform.SetParent(parent, false);
-                transform.position = position.Value;
-                transform.rotation = rotation.Value;
-            }
-            else if (parent != null)
+            if (parent != null)
             {
                 if (worldPositionStays)
                 {

@@ -1,6 +1,4 @@
 // Stand-in for Unity's UnityEngine.Component: something attached to a GameObject, sharing its name and transform.
-using System;
-
 namespace UnityEngine
 {
     public class Component : Object
@@ -39,21 +37,6 @@ namespace UnityEngine
             return owner.GetComponent<T>();
         }
 
-        public Component GetComponent(Type type)
-        {
-            return owner.GetComponent(type);
-        }
-
-        public bool TryGetComponent<T>(out T component)
-        {
-            return owner.TryGetComponent(out component);
-        }
-
-        public T[] GetComponents<T>()
-        {
-            return owner.GetComponents<T>();
-        }
-
         public T GetComponentInChildren<T>(bool includeInactive = false)
         {
             return owner.GetComponentInChildren<T>(includeInactive);
@@ -69,30 +52,14 @@ namespace UnityEngine
             return owner.GetComponentInParent<T>();
         }
 
-        public void SendMessage(string methodName)
-        {
-            owner.SendMessage(methodName);
-        }
-
-        public void SendMessage(string methodName, object value)
-        {
-            owner.SendMessage(methodName, value);
-        }
-
         public void SendMessage(string methodName, SendMessageOptions options)
         {
             owner.SendMessage(methodName, options);
-        }
-
-        public void SendMessage(string methodName, object value, SendMessageOptions options)
-        {
-            owner.SendMessage(methodName, value, options);
         }
     }
 
     public enum SendMessageOptions
     {
-        RequireReceiver = 0,
         DontRequireReceiver = 1
     }
 }

@@ -14,20 +14,8 @@ namespace UnityEngine
         internal bool isAssetRoot;
         private string gameObjectName;
 
-        public GameObject() : this("New Game Object")
+        public GameObject(string name) : this(name, false)
         {
-        }
-
-        public GameObject(string name) : this(name, new Type[0])
-        {
-        }
-
-        public GameObject(string name, params Type[] components) : this(name, false)
-        {
-            foreach (Type type in components)
-            {
-                AddComponent(type);
-            }
         }
 
         internal GameObject(string name, bool isAssetRoot)
@@ -168,12 +156,6 @@ namespace UnityEngine
             return null;
         }
 
-        public bool TryGetComponent<T>(out T component)
-        {
-            component = GetComponent<T>();
-            return component != null;
-        }
-
         public T[] GetComponents<T>()
         {
             var found = new List<T>();
@@ -235,24 +217,14 @@ namespace UnityEngine
             return default(T);
         }
 
-        public void SendMessage(string methodName)
-        {
-            Messages.Send(this, methodName, null, false, SendMessageOptions.RequireReceiver);
-        }
-
-        public void SendMessage(string methodName, object value)
-        {
-            Messages.Send(this, methodName, value, true, SendMessageOptions.RequireReceiver);
-        }
-
         public void SendMessage(string methodName, SendMessageOptions options)
         {
-            Messages.Send(this, methodName, null, false, options);
+            Messages.Send(this, methodName, null, false);
         }
 
         public void SendMessage(string methodName, object value, SendMessageOptions options)
         {
-            Messages.Send(this, methodName, value, true, options);
+            Messages.Send(this, methodName, value, true);
         }
     }
 }

@@ -14,9 +14,8 @@ namespace UnityEngine.StandIn
 
         private static readonly Dictionary<(Type, string), MethodInfo[]> cache = new Dictionary<(Type, string), MethodInfo[]>();
 
-        internal static void Send(GameObject gameObject, string methodName, object value, bool hasValue, SendMessageOptions options)
+        internal static void Send(GameObject gameObject, string methodName, object value, bool hasValue)
         {
-            bool received = false;
             if (gameObject.activeInHierarchy)
             {
                 foreach (Component component in gameObject.components.ToArray())
@@ -30,25 +29,18 @@ namespace UnityEngine.StandIn
                     MethodInfo withoutArgument = candidates.FirstOrDefault(m => m.GetParameters().Length == 0);
                     if (hasValue && withArgument != null)
                     {
-                        received = true;
                         Lifecycle.Invoke(component, withArgument, new[] { value });
                     }
                     else if (withoutArgument != null)
                     {
-                        received = true;
                         Lifecycle.Invoke(component, withoutArgument, null);
                     }
                     else if (candidates.Length > 0)
                     {
-                        received = true;
                         Debug.LogError("Failed to call function " + methodName + " of class " + component.GetType().Name
                             + ": its parameters do not match the message.");
                     }
                 }
-            }
-            if (!received && options == SendMessageOptions.RequireReceiver)
-            {
-                Debug.LogError("SendMessage " + methodName + " has no receiver!");
             }
         }
 

@@ -77,27 +77,12 @@ namespace UnityEngine
 
         public static T Instantiate<T>(T original) where T : Object
         {
-            return (T)Cloner.Instantiate(original, null, false, null, null);
-        }
-
-        public static T Instantiate<T>(T original, Transform parent) where T : Object
-        {
-            return (T)Cloner.Instantiate(original, parent, false, null, null);
+            return (T)Cloner.Instantiate(original, null, false);
         }
 
         public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object
         {
-            return (T)Cloner.Instantiate(original, parent, worldPositionStays, null, null);
-        }
-
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
-        {
-            return (T)Cloner.Instantiate(original, null, true, position, rotation);
-        }
-
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object
-        {
-            return (T)Cloner.Instantiate(original, parent, true, position, rotation);
+            return (T)Cloner.Instantiate(original, parent, worldPositionStays);
         }
 
         // Destroys at the end of the current frame (or of the next frame the driver runs).

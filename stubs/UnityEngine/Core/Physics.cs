@@ -25,12 +25,10 @@ namespace UnityEngine
 
     public class BoxCollider : Collider
     {
-        public Vector3 size = Vector3.one;
     }
 
     public class SphereCollider : Collider
     {
-        public float radius = 0.5f;
     }
 
     public class Collision
@@ -41,11 +39,6 @@ namespace UnityEngine
         }
 
         public GameObject gameObject { get; }
-
-        public Transform transform
-        {
-            get { return gameObject.transform; }
-        }
     }
 }
 

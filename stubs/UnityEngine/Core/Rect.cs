@@ -16,11 +16,6 @@ namespace UnityEngine
             this.height = height;
         }
 
-        public Vector2 center
-        {
-            get { return new Vector2(x + width / 2f, y + height / 2f); }
-        }
-
         public override string ToString()
         {
             return "(x:" + x + ", y:" + y + ", width:" + width + ", height:" + height + ")";

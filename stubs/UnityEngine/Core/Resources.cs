@@ -1,7 +1,7 @@
-// Stand-in for Unity's UnityEngine.Resources: assets read from <app folder>/Resources/<path>.json (the format is in
-// the project's notes): a ScriptableObject's fields ({"$type": ..., fields}) or a prefab ({"$prefab": object}),
-// filled by reflection into the fields Unity would serialize. Each asset is loaded once. Sprite and texture
-// paths load as blank placeholders named after the path (art is not shipped).
+// Stand-in for Unity's UnityEngine.Resources: assets read from <app folder>/Resources/<path>.json, either a
+// ScriptableObject's fields ({"$type": ..., fields}) or a prefab ({"$prefab": object}), filled by reflection into
+// the fields Unity would serialize. Each asset is loaded once. Sprite and texture paths load as blank placeholders
+// named after the path (art is not shipped).
 using System;
 using System.Collections;
 using System.Collections.Generic;

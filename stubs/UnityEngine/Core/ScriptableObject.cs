@@ -5,11 +5,6 @@ namespace UnityEngine
 {
     public class ScriptableObject : Object
     {
-        public static T CreateInstance<T>() where T : ScriptableObject
-        {
-            return (T)CreateInstance(typeof(T));
-        }
-
         public static ScriptableObject CreateInstance(Type type)
         {
             return (ScriptableObject)Activator.CreateInstance(type, true);

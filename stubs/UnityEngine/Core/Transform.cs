@@ -18,7 +18,6 @@ namespace UnityEngine
         public Transform parent
         {
             get { return parentTransform; }
-            set { SetParent(value, true); }
         }
 
         public int childCount
@@ -129,16 +128,6 @@ namespace UnityEngine
         public Vector3 up
         {
             get { return rotation * Vector3.up; }
-        }
-
-        public Vector3 forward
-        {
-            get { return rotation * Vector3.forward; }
-        }
-
-        public Vector3 right
-        {
-            get { return rotation * Vector3.right; }
         }
 
         public Vector3 TransformPoint(Vector3 point)

@@ -16,12 +16,6 @@ namespace UnityEngine.EventSystems
         // Screen position of the pointer now.
         public Vector2 position { get; set; }
 
-        // Screen position where the pointer went down.
-        public Vector2 pressPosition { get; set; }
-
-        // Movement since the previous pointer event.
-        public Vector2 delta { get; set; }
-
         // True while a drag is going on: from after OnBeginDrag until after OnEndDrag.
         public bool dragging { get; set; }
     }

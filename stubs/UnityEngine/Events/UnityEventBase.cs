@@ -30,28 +30,7 @@ namespace UnityEngine.Events
         // invoked, with the event's argument if that method takes one parameter of its type, else without arguments.
         public void AddPersistentListener(Object target, string methodName)
         {
-            AddPersistentCall(new PersistentCall { target = target, methodName = methodName, mode = PersistentListenerMode.EventDefined });
-        }
-
-        // As above, with a static argument set in the editor: calls target.methodName(argument).
-        public void AddPersistentListener(Object target, string methodName, int argument)
-        {
-            AddPersistentCall(new PersistentCall { target = target, methodName = methodName, mode = PersistentListenerMode.Int, intArgument = argument });
-        }
-
-        public void AddPersistentListener(Object target, string methodName, float argument)
-        {
-            AddPersistentCall(new PersistentCall { target = target, methodName = methodName, mode = PersistentListenerMode.Float, floatArgument = argument });
-        }
-
-        public void AddPersistentListener(Object target, string methodName, string argument)
-        {
-            AddPersistentCall(new PersistentCall { target = target, methodName = methodName, mode = PersistentListenerMode.String, stringArgument = argument });
-        }
-
-        public void AddPersistentListener(Object target, string methodName, bool argument)
-        {
-            AddPersistentCall(new PersistentCall { target = target, methodName = methodName, mode = PersistentListenerMode.Bool, boolArgument = argument });
+            AddPersistentCall(new PersistentCall { target = target, methodName = methodName });
         }
 
         private List<PersistentCall> PersistentCalls
@@ -87,19 +66,7 @@ namespace UnityEngine.Events
                 {
                     throw new InvalidOperationException(DescribeMissingMethod(call));
                 }
-                object[] arguments;
-                if (call.mode != PersistentListenerMode.EventDefined)
-                {
-                    arguments = new[] { StaticArgument(call) };
-                }
-                else if (passEventArgument)
-                {
-                    arguments = new[] { hasArgument ? argument : null };
-                }
-                else
-                {
-                    arguments = new object[0];
-                }
+                object[] arguments = passEventArgument ? new[] { hasArgument ? argument : null } : new object[0];
                 try
                 {
                     method.Invoke(method.IsStatic ? null : call.target, arguments);
@@ -132,7 +99,6 @@ namespace UnityEngine.Events
         private MethodInfo FindMethod(PersistentCall call, out bool passEventArgument)
         {
             passEventArgument = false;
-            Type staticType = StaticArgumentType(call.mode);
             Type eventType = EventArgumentType;
             MethodInfo withoutArguments = null;
             for (Type type = call.target.GetType(); type != null; type = type.BaseType)
@@ -144,14 +110,7 @@ namespace UnityEngine.Events
                         continue;
                     }
                     ParameterInfo[] parameters = method.GetParameters();
-                    if (staticType != null)
-                    {
-                        if (parameters.Length == 1 && parameters[0].ParameterType == staticType)
-                        {
-                            return method;
-                        }
-                    }
-                    else if (parameters.Length == 1 && eventType != null
+                    if (parameters.Length == 1 && eventType != null
                         && parameters[0].ParameterType.IsAssignableFrom(eventType))
                     {
                         passEventArgument = true;
@@ -166,46 +125,9 @@ namespace UnityEngine.Events
             return withoutArguments;
         }
 
-        private static Type StaticArgumentType(PersistentListenerMode mode)
-        {
-            switch (mode)
-            {
-                case PersistentListenerMode.Int:
-                    return typeof(int);
-                case PersistentListenerMode.Float:
-                    return typeof(float);
-                case PersistentListenerMode.String:
-                    return typeof(string);
-                case PersistentListenerMode.Bool:
-                    return typeof(bool);
-                default:
-                    return null;
-            }
-        }
-
-        private static object StaticArgument(PersistentCall call)
-        {
-            switch (call.mode)
-            {
-                case PersistentListenerMode.Int:
-                    return call.intArgument;
-                case PersistentListenerMode.Float:
-                    return call.floatArgument;
-                case PersistentListenerMode.String:
-                    return call.stringArgument;
-                case PersistentListenerMode.Bool:
-                    return call.boolArgument;
-                default:
-                    return null;
-            }
-        }
-
         private string DescribeMissingMethod(PersistentCall call)
         {
-            Type staticType = StaticArgumentType(call.mode);
-            string expected = staticType != null
-                ? "one " + staticType.Name + " parameter"
-                : (EventArgumentType != null ? "one " + EventArgumentType.Name + " parameter or none" : "no parameters");
+            string expected = EventArgumentType != null ? "one " + EventArgumentType.Name + " parameter or none" : "no parameters";
             string targetType = ReferenceEquals(call.target, null) ? "null" : call.target.GetType().FullName;
             return "No method " + targetType + "." + call.methodName + " with " + expected + " for a persistent listener of "
                 + GetType().Name + ".";

@@ -15,24 +15,6 @@ namespace UnityEngine
             this.planeDistance = -Vector3.Dot(this.planeNormal, inPoint);
         }
 
-        public Plane(Vector3 inNormal, float d)
-        {
-            this.planeNormal = inNormal.normalized;
-            this.planeDistance = d;
-        }
-
-        public Vector3 normal
-        {
-            get { return planeNormal; }
-            set { planeNormal = value; }
-        }
-
-        public float distance
-        {
-            get { return planeDistance; }
-            set { planeDistance = value; }
-        }
-
         // enter = the distance along the ray to the plane. False, with enter 0, when the ray runs parallel to the plane;
         // false, with a negative enter, when the plane lies behind the ray's origin.
         public bool Raycast(Ray ray, out float enter)

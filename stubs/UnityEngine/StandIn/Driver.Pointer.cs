@@ -13,26 +13,17 @@ namespace UnityEngine.StandIn
         // The one pointer (a finger) whose state the events share, as Unity's input module keeps it per pointer.
         private static readonly PointerEventData pointer = new PointerEventData();
 
-        // The event system's selected object (EventSystem.current.currentSelectedGameObject in Unity), set by
-        // Selectable.Select and by a press on an interactable Selectable.
-        public static GameObject SelectedObject { get; internal set; }
-
-        // Driver.Reset: a fresh pointer, nothing selected.
+        // Driver.Reset: a fresh pointer.
         static partial void ResetPointer()
         {
             pointer.position = Vector2.zero;
-            pointer.pressPosition = Vector2.zero;
-            pointer.delta = Vector2.zero;
             pointer.dragging = false;
-            SelectedObject = null;
         }
 
-        // A new press: pressPosition = position, delta zero, not dragging.
+        // A new press, not dragging.
         public static void PointerDown(GameObject target, Vector2 screenPosition)
         {
             pointer.position = screenPosition;
-            pointer.pressPosition = screenPosition;
-            pointer.delta = Vector2.zero;
             pointer.dragging = false;
             Deliver<IPointerDownHandler>(target, handler => handler.OnPointerDown(pointer));
         }
@@ -41,48 +32,42 @@ namespace UnityEngine.StandIn
         // (when a drag happened): call them in that order. dragging stays true through Up and Click after a drag.
         public static void PointerUp(GameObject target, Vector2 screenPosition)
         {
-            Move(screenPosition);
+            pointer.position = screenPosition;
             Deliver<IPointerUpHandler>(target, handler => handler.OnPointerUp(pointer));
         }
 
         public static void PointerClick(GameObject target, Vector2 screenPosition)
         {
-            Move(screenPosition);
+            pointer.position = screenPosition;
             Deliver<IPointerClickHandler>(target, handler => handler.OnPointerClick(pointer));
         }
 
         public static void PointerEnter(GameObject target, Vector2 screenPosition)
         {
-            Move(screenPosition);
+            pointer.position = screenPosition;
             Deliver<IPointerEnterHandler>(target, handler => handler.OnPointerEnter(pointer));
         }
 
         // OnBeginDrag sees dragging false; from then on it is true (whether or not anything handled BeginDrag).
         public static void BeginDrag(GameObject target, Vector2 screenPosition)
         {
-            Move(screenPosition);
+            pointer.position = screenPosition;
             Deliver<IBeginDragHandler>(target, handler => handler.OnBeginDrag(pointer));
             pointer.dragging = true;
         }
 
         public static void Drag(GameObject target, Vector2 screenPosition)
         {
-            Move(screenPosition);
+            pointer.position = screenPosition;
             Deliver<IDragHandler>(target, handler => handler.OnDrag(pointer));
         }
 
         // OnEndDrag still sees dragging true; afterwards the pointer is no longer dragging.
         public static void EndDrag(GameObject target, Vector2 screenPosition)
         {
-            Move(screenPosition);
+            pointer.position = screenPosition;
             Deliver<IEndDragHandler>(target, handler => handler.OnEndDrag(pointer));
             pointer.dragging = false;
-        }
-
-        private static void Move(Vector2 screenPosition)
-        {
-            pointer.delta = screenPosition - pointer.position;
-            pointer.position = screenPosition;
         }
 
         // Nothing happens for a missing, destroyed, inactive or asset-space target (the event system never hits those).

@@ -1,7 +1,6 @@
 // Stand-in for Unity's UnityEngine.UI.Selectable: the base of the interactive UI controls (interactable, Select).
-// Its pointer handlers only select it on press; visual transitions are not modelled.
+// Its pointer handlers only select it on press; selection and visual transitions are not modelled.
 using UnityEngine.EventSystems;
-using UnityEngine.StandIn;
 
 namespace UnityEngine.UI
 {
@@ -21,10 +20,9 @@ namespace UnityEngine.UI
             return m_Interactable;
         }
 
-        // Makes this the event system's selected object (the stand-in keeps it in Driver.SelectedObject).
+        // Makes this the event system's selected object (nothing reads it here).
         public virtual void Select()
         {
-            Driver.SelectedObject = gameObject;
         }
 
         public virtual void OnPointerDown(PointerEventData eventData)

@@ -12,16 +12,6 @@ namespace Assets.DiceApp.Scripts.Utility
             actions.Add(action);
         }
 
-        public void RemoveAction(Action action)
-        {
-            actions.Remove(action);
-        }
-
-        public void ClearActions()
-        {
-            actions.Clear();
-        }
-
         public void Fire()
         {
             // Copy so that actions may add or remove actions while firing.

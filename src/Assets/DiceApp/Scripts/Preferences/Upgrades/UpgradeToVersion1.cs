@@ -6,6 +6,7 @@ namespace Assets.DiceApp.Scripts.Preferences.Upgrades
 
         public void ApplyTo(PreferenceData data)
         {
+            data.FormatVersion = Version;
         }
     }
 }

@@ -2,10 +2,10 @@ using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
 
-namespace DiceApp.Example
+namespace Assets.DiceApp.Scripts.Presentation.MainScreen
 {
-    // The host's long-press detector (Unity projects take one from an asset or write it beside the button): invokes
-    // LongPress once when a press lasts Duration seconds; a release or exit before that cancels it.
+    // The preset button's long-press detector: invokes LongPress once when a press lasts Duration seconds;
+    // a release or exit before that cancels it.
     public class LongPressTrigger : MonoBehaviour, IPointerDownHandler, IPointerUpHandler, IPointerExitHandler
     {
         public float Duration = 0.5f;
