@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
+using Assets.DiceApp.Scripts.Presentation.Die;
 using Assets.DiceApp.Scripts.Presentation.MainScreen;
 using Assets.DiceApp.Scripts.Presentation.Windowing;
 using UnityEngine;
@@ -127,18 +128,28 @@ namespace DiceApp.Example
             {
                 throw new ArgumentException("no active object at " + words[1]);
             }
-            // An open dialog's scrim covers everything beneath it.
-            var dialog = Lookup.Config?.DialogManager.GetTopOpenDialog();
-            if (dialog != null && found.GetComponentInParent<Window>() != dialog)
-            {
-                throw new ArgumentException(words[1] + " is covered by the " + dialog.name + " dialog");
-            }
+            CheckNotCovered(found, words[1]);
             return found;
+        }
+
+        // An open dialog's scrim covers everything beneath it.
+        private static void CheckNotCovered(GameObject target, string what)
+        {
+            var dialog = Lookup.Config?.DialogManager.GetTopOpenDialog();
+            if (dialog != null && target.GetComponentInParent<Window>() != dialog)
+            {
+                throw new ArgumentException(what + " is covered by the " + dialog.name + " dialog");
+            }
         }
 
         private static void Click(GameObject target)
         {
-            Vector2 position = Lookup.ScreenPositionOf(target);
+            Tap(target, Lookup.ScreenPositionOf(target));
+        }
+
+        // A press and release in place: the target gets down, up and click.
+        private static void Tap(GameObject target, Vector2 position)
+        {
             Driver.PointerDown(target, position);
             Driver.PointerUp(target, position);
             Driver.PointerClick(target, position);
@@ -182,19 +193,14 @@ namespace DiceApp.Example
             {
                 throw new ArgumentException("the table is hidden by the " + config.ScreenManager.CurrentScreenCode + " screen");
             }
-            var dialog = config.DialogMappings.FirstOrDefault(mapping => mapping.Window.IsOpenOrOpening());
-            if (dialog != null)
-            {
-                throw new ArgumentException("the table is covered by the " + dialog.DialogCode + " dialog");
-            }
+            CheckNotCovered(config.TablePresenter.gameObject, "the table");
             return config.TablePresenter.gameObject;
         }
 
-        private static GameObject DieObject(int number)
+        private static DiePresenter TableDie(int number)
         {
             Table();
-            var die = Lookup.Die(number) ?? throw new ArgumentException("no die " + number);
-            return die.gameObject;
+            return Lookup.Die(number) ?? throw new ArgumentException("no die " + number);
         }
 
         // COUNT taps a tenth of a second apart (2 = a double tap).
@@ -202,11 +208,8 @@ namespace DiceApp.Example
         {
             for (int i = 0; i < count; i++)
             {
-                var die = DieObject(number);
-                Vector2 position = Lookup.ScreenPositionOf(Lookup.Die(number));
-                Driver.PointerDown(die, position);
-                Driver.PointerUp(die, position);
-                Driver.PointerClick(die, position);
+                var die = TableDie(number);
+                Tap(die.gameObject, Lookup.ScreenPositionOf(die));
                 if (i < count - 1)
                 {
                     Driver.RunFrames(6);
@@ -231,17 +234,15 @@ namespace DiceApp.Example
                     }
                 }
             }
-            Vector2 position = free.OrderBy(point => (point - new Vector2(540f, 960f)).magnitude).First();
-            Driver.PointerDown(table, position);
-            Driver.PointerUp(table, position);
-            Driver.PointerClick(table, position);
+            Tap(table, free.OrderBy(point => (point - new Vector2(540f, 960f)).magnitude).First());
         }
 
         // Press the die, drag it to (X, Y) in steps, let go.
         private static void DragDie(int number, Vector2 end)
         {
-            var die = DieObject(number);
-            Vector2 start = Lookup.ScreenPositionOf(Lookup.Die(number));
+            var presenter = TableDie(number);
+            var die = presenter.gameObject;
+            Vector2 start = Lookup.ScreenPositionOf(presenter);
             Driver.PointerDown(die, start);
             Driver.RunFrames(1);
             Driver.BeginDrag(die, start);

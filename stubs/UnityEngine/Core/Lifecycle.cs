@@ -22,7 +22,6 @@ namespace UnityEngine.StandIn
         private static readonly Dictionary<(Type, string), MethodInfo> messageCache = new Dictionary<(Type, string), MethodInfo>();
         private static MonoBehaviour[] sorted;
         private static int holdDepth;
-        private static int awakeCounter;
 
         internal static bool InFrame;
 
@@ -102,7 +101,6 @@ namespace UnityEngine.StandIn
                     return;
                 }
                 behaviour.awoken = true;
-                behaviour.awakeSequence = ++awakeCounter;
                 awoken.Add(behaviour);
                 sorted = null;
                 Call(behaviour, "Awake");
@@ -397,7 +395,6 @@ namespace UnityEngine.StandIn
             held.Clear();
             pendingDestroys.Clear();
             sorted = null;
-            awakeCounter = 0;
         }
     }
 }

@@ -11,7 +11,6 @@ namespace UnityEngine
         internal bool enableCalled;
         internal bool started;
         internal bool held;
-        internal int awakeSequence;
 
         public Coroutine StartCoroutine(IEnumerator routine)
         {

@@ -41,9 +41,6 @@ namespace Assets.DiceApp.Scripts.Domain.Die
             DieContext context = new DieContext(settings, die.transform, shape, physics, stateDictionary);
             die.Construct(context);
 
-            // A new die waits in its pool until it is spawned.
-            die.gameObject.SetActive(false);
-
             return die;
         }
 

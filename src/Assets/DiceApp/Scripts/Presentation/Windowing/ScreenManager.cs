@@ -16,7 +16,10 @@ namespace Assets.DiceApp.Scripts.Presentation.Windowing
         public ScreenCode CurrentScreenCode { get; private set; }
 
         // The screen being navigated to; the same as CurrentScreenCode, which changes as soon as a navigation starts.
-        public ScreenCode NextScreenCode { get; private set; }
+        public ScreenCode NextScreenCode
+        {
+            get { return CurrentScreenCode; }
+        }
 
         public bool IsInTransition
         {
@@ -99,7 +102,6 @@ namespace Assets.DiceApp.Scripts.Presentation.Windowing
         private void SetCurrentScreenCode(ScreenCode screenCode)
         {
             CurrentScreenCode = screenCode;
-            NextScreenCode = screenCode;
             hasCurrentScreen = true;
         }
 
