@@ -1,7 +1,6 @@
 // Stand-in for Unity's coroutine types: YieldInstruction, Coroutine and WaitForSeconds (game time), plus the
 // stand-in's scheduler. A coroutine runs to its first yield at once, then resumes after Update: null = next frame,
-// WaitForSeconds = once that much game time has passed, an IEnumerator = run it nested, a Coroutine = wait for it.
-// Coroutines stop when their object is deactivated or destroyed.
+// WaitForSeconds = once that much game time has passed. Coroutines stop when their object is deactivated or destroyed.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -27,17 +26,14 @@ namespace UnityEngine
     {
         internal readonly MonoBehaviour owner;
         internal readonly IEnumerator routine;
-        internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
         internal int resumeFrame;
         internal float resumeTime;
-        internal Coroutine waitingFor;
         internal bool done;
 
         internal Coroutine(MonoBehaviour owner, IEnumerator routine)
         {
             this.owner = owner;
             this.routine = routine;
-            stack.Push(routine);
         }
     }
 }
@@ -103,15 +99,10 @@ namespace UnityEngine.StandIn
                 {
                     continue;
                 }
-                if (coroutine.waitingFor != null && !coroutine.waitingFor.done)
-                {
-                    continue;
-                }
                 if (Time.frameCount < coroutine.resumeFrame || Time.time + TimeEpsilon < coroutine.resumeTime)
                 {
                     continue;
                 }
-                coroutine.waitingFor = null;
                 Step(coroutine);
             }
         }
@@ -119,52 +110,28 @@ namespace UnityEngine.StandIn
         // Runs the coroutine until it yields something to wait for, or ends.
         private static void Step(Coroutine coroutine)
         {
-            while (!coroutine.done)
+            bool moved;
+            try
             {
-                if (coroutine.stack.Count == 0)
-                {
-                    Stop(coroutine);
-                    return;
-                }
-                IEnumerator top = coroutine.stack.Peek();
-                bool moved;
-                try
-                {
-                    moved = top.MoveNext();
-                }
-                catch (Exception exception)
-                {
-                    Debug.LogException(exception);
-                    Stop(coroutine);
-                    return;
-                }
-                if (coroutine.done)
-                {
-                    return;
-                }
-                if (!moved)
-                {
-                    coroutine.stack.Pop();
-                    continue;
-                }
-                object yielded = top.Current;
-                if (yielded is IEnumerator nested)
-                {
-                    coroutine.stack.Push(nested);
-                    continue;
-                }
-                coroutine.resumeFrame = Time.frameCount + 1;
-                coroutine.resumeTime = 0f;
-                if (yielded is WaitForSeconds wait)
-                {
-                    coroutine.resumeTime = Time.time + wait.seconds;
-                }
-                else if (yielded is Coroutine other)
-                {
-                    coroutine.waitingFor = other;
-                }
+                moved = coroutine.routine.MoveNext();
+            }
+            catch (Exception exception)
+            {
+                Debug.LogException(exception);
+                Stop(coroutine);
                 return;
             }
+            if (coroutine.done)
+            {
+                return;
+            }
+            if (!moved)
+            {
+                Stop(coroutine);
+                return;
+            }
+            coroutine.resumeFrame = Time.frameCount + 1;
+            coroutine.resumeTime = coroutine.routine.Current is WaitForSeconds wait ? Time.time + wait.seconds : 0f;
         }
     }
 }
