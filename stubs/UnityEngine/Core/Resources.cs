@@ -24,11 +24,6 @@ namespace UnityEngine
             get { return Path.Combine(AppContext.BaseDirectory, "Resources"); }
         }
 
-        public static Object Load(string path)
-        {
-            return Load(path, typeof(Object));
-        }
-
         public static T Load<T>(string path) where T : Object
         {
             return (T)Load(path, typeof(T));
@@ -55,22 +50,11 @@ namespace UnityEngine
             return asset != null && type.IsInstanceOfType(asset) ? asset : null;
         }
 
-        // The asset at path if it is a T, else the T assets of the folder at path.
+        // The asset at path if it is a T (the app names single assets only, never a folder).
         public static T[] LoadAll<T>(string path) where T : Object
         {
-            if (File.Exists(Path.Combine(Root, path + ".json")))
-            {
-                T single = Load<T>(path);
-                return single == null ? new T[0] : new[] { single };
-            }
-            string folder = Path.Combine(Root, path);
-            if (!Directory.Exists(folder))
-            {
-                return new T[0];
-            }
-            return Directory.GetFiles(folder, "*.json").OrderBy(f => f, StringComparer.Ordinal)
-                .Select(f => Load<T>(Path.Combine(path, Path.GetFileNameWithoutExtension(f)).Replace('\\', '/')))
-                .Where(a => a != null).ToArray();
+            T single = Load<T>(path);
+            return single == null ? new T[0] : new[] { single };
         }
 
         internal static void ClearCache()
@@ -152,14 +136,6 @@ namespace UnityEngine
                 {
                     gameObject.transform.SetParent(parent, false);
                 }
-                if (json.TryGetProperty("active", out JsonElement active))
-                {
-                    gameObject.activeSelfFlag = active.GetBoolean();
-                }
-                if (json.TryGetProperty("layer", out JsonElement layer))
-                {
-                    gameObject.layer = layer.GetInt32();
-                }
                 var claimed = new HashSet<Component>();
                 if (json.TryGetProperty("components", out JsonElement components))
                 {
@@ -176,17 +152,9 @@ namespace UnityEngine
                     }
                 }
                 Transform transform = gameObject.transform;
-                if (json.TryGetProperty("position", out JsonElement position))
-                {
-                    transform.localPosition = (Vector3)ReadValue(position, typeof(Vector3), null, path);
-                }
                 if (json.TryGetProperty("euler", out JsonElement euler))
                 {
                     transform.localRotation = Quaternion.Euler((Vector3)ReadValue(euler, typeof(Vector3), null, path));
-                }
-                if (json.TryGetProperty("scale", out JsonElement scale))
-                {
-                    transform.localScale = (Vector3)ReadValue(scale, typeof(Vector3), null, path);
                 }
                 if (json.TryGetProperty("children", out JsonElement children))
                 {
@@ -206,7 +174,7 @@ namespace UnityEngine
                 }
             }
 
-            // {"$ref": "Child/GrandChild"} ("" = the root), optionally with "$component": "TypeName".
+            // {"$ref": "Child/GrandChild"} ("" = the root).
             internal Object Resolve(JsonElement json, Type fieldType)
             {
                 Transform current = Root.transform;
@@ -223,17 +191,8 @@ namespace UnityEngine
                 {
                     return current.gameObject;
                 }
-                Component found;
-                if (json.TryGetProperty("$component", out JsonElement componentName))
-                {
-                    string typeName = componentName.GetString();
-                    found = current.gameObject.components.FirstOrDefault(c => c.GetType().FullName == typeName || c.GetType().Name == typeName);
-                }
-                else
-                {
-                    found = current.gameObject.GetComponent(fieldType);
-                }
-                if (found == null || !fieldType.IsInstanceOfType(found))
+                Component found = current.gameObject.GetComponent(fieldType);
+                if (found == null)
                 {
                     throw new InvalidDataException(path + ": object '" + reference + "' has no " + fieldType.Name + ".");
                 }
@@ -269,10 +228,6 @@ namespace UnityEngine
 
         private static object ReadValue(JsonElement json, Type type, PrefabReader prefab, string path)
         {
-            if (json.ValueKind == JsonValueKind.Null)
-            {
-                return type.IsValueType ? Activator.CreateInstance(type) : null;
-            }
             if (type == typeof(string))
             {
                 return json.GetString();
@@ -283,7 +238,7 @@ namespace UnityEngine
             }
             if (type.IsEnum)
             {
-                return json.ValueKind == JsonValueKind.String ? Enum.Parse(type, json.GetString()) : Enum.ToObject(type, json.GetInt64());
+                return Enum.Parse(type, json.GetString());
             }
             if (type.IsPrimitive)
             {
@@ -333,15 +288,6 @@ namespace UnityEngine
 
         private static Object ReadReference(JsonElement json, Type type, PrefabReader prefab, string path)
         {
-            if (json.TryGetProperty("$asset", out JsonElement assetPath))
-            {
-                Object asset = Load(assetPath.GetString(), type);
-                if (asset == null)
-                {
-                    throw new InvalidDataException(path + ": no " + type.Name + " asset at '" + assetPath.GetString() + "'.");
-                }
-                return asset;
-            }
             if (json.TryGetProperty("$ref", out JsonElement _))
             {
                 if (prefab == null)
@@ -353,7 +299,7 @@ namespace UnityEngine
             Type concrete = ResolveType(json, type, path);
             if (!typeof(ScriptableObject).IsAssignableFrom(concrete))
             {
-                throw new InvalidDataException(path + ": a " + type.Name + " field needs a $ref or an $asset.");
+                throw new InvalidDataException(path + ": a " + type.Name + " field needs a $ref.");
             }
             ScriptableObject inline = ScriptableObject.CreateInstance(concrete);
             FillFields(inline, json, prefab, path);
