@@ -12,7 +12,8 @@ using UnityEngine.UI;
 
 namespace DiceApp.Example
 {
-    // The typed commands. Each acts only as touches, keys and the accelerometer would, through the scene's objects.
+    // The typed commands. Each acts only as touches, keys and the accelerometer would, through the scene's objects;
+    // the tests make the same gestures through the public ones.
     public class Commands
     {
         public const float SettleSeconds = 0.5f;
@@ -142,13 +143,13 @@ namespace DiceApp.Example
             }
         }
 
-        private static void Click(GameObject target)
+        public static void Click(GameObject target)
         {
             Tap(target, Lookup.ScreenPositionOf(target));
         }
 
         // A press and release in place: the target gets down, up and click.
-        private static void Tap(GameObject target, Vector2 position)
+        public static void Tap(GameObject target, Vector2 position)
         {
             Driver.PointerDown(target, position);
             Driver.PointerUp(target, position);
@@ -156,7 +157,7 @@ namespace DiceApp.Example
         }
 
         // A long press: held past the long-press time, released without a click.
-        private static void Hold(GameObject target)
+        public static void Hold(GameObject target)
         {
             Vector2 position = Lookup.ScreenPositionOf(target);
             var trigger = target.GetComponentInParent<LongPressTrigger>();
@@ -166,7 +167,7 @@ namespace DiceApp.Example
         }
 
         // Tap the field, then the keyboard enters the text.
-        private static void Type(GameObject target, string text)
+        public static void Type(GameObject target, string text)
         {
             var inputField = target.GetComponent<InputField>() ?? throw new ArgumentException("no input field there");
             Click(target);
@@ -174,7 +175,7 @@ namespace DiceApp.Example
         }
 
         // Drag the slider's handle to the value and let go (the slider's DragEventTrigger sees the end of the drag).
-        private static void Slide(GameObject target, float value)
+        public static void Slide(GameObject target, float value)
         {
             var slider = target.GetComponent<Slider>() ?? throw new ArgumentException("no slider there");
             Vector2 position = Lookup.ScreenPositionOf(target);
@@ -307,7 +308,7 @@ namespace DiceApp.Example
         }
 
         // A jolt to and fro along x, a frame each (about 70 g/s of jerk, past the least sensitive threshold, 40).
-        private static void Shake()
+        public static void Shake()
         {
             foreach (float x in new[] { 4f, -4f, 4f, -4f })
             {

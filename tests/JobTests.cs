@@ -174,7 +174,7 @@ namespace DiceApp.Tests
             var others = Dice.Skip(1).ToList();
             var otherFaces = others.Select(die => die.ResultFace).ToList();
             TapDie(chosen);
-            Shake();
+            Commands.Shake();
             Assert.Equal(DieStateCode.Rolling, chosen.CurrentState);
             Assert.All(others, die => Assert.Equal(DieStateCode.Aligning, die.CurrentState));
             Driver.RunSeconds(3f);
@@ -367,7 +367,7 @@ namespace DiceApp.Tests
             {
                 Assert.Equal(Dice.Sum(die => ResultOf(die, type)), Shown(type));
             }
-            Shake();
+            Commands.Shake();
             Assert.All(Dice, die => Assert.Equal(DieStateCode.Aligning, die.CurrentState));
             var saved = SavedPreferences();
             Assert.Equal((false, true, true, 0.5f, 0f), (saved.PresetsAreVisible, saved.RadialMenuIsEnabled,

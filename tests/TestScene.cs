@@ -119,11 +119,7 @@ namespace DiceApp.Tests
 
         protected static void Click(string path, float settle = 0.5f)
         {
-            var target = Find(path);
-            Vector2 position = Lookup.ScreenPositionOf(target);
-            Driver.PointerDown(target, position);
-            Driver.PointerUp(target, position);
-            Driver.PointerClick(target, position);
+            Commands.Click(Find(path));
             Driver.RunSeconds(settle);
         }
 
@@ -138,31 +134,19 @@ namespace DiceApp.Tests
 
         protected static void Hold(string path)
         {
-            var target = Find(path);
-            Vector2 position = Lookup.ScreenPositionOf(target);
-            Driver.PointerDown(target, position);
-            Driver.RunSeconds(0.6f);
-            Driver.PointerUp(target, position);
+            Commands.Hold(Find(path));
             Driver.RunSeconds(0.5f);
         }
 
         protected static void Type(string path, string text)
         {
-            Click(path, 0f);
-            Find(path).GetComponent<InputField>().text = text;
+            Commands.Type(Find(path), text);
             Driver.RunSeconds(0.5f);
         }
 
         protected static void Slide(string path, float value)
         {
-            var target = Find(path);
-            Vector2 position = Lookup.ScreenPositionOf(target);
-            Driver.PointerDown(target, position);
-            Driver.BeginDrag(target, position);
-            target.GetComponent<Slider>().value = value;
-            Driver.Drag(target, position);
-            Driver.PointerUp(target, position);
-            Driver.EndDrag(target, position);
+            Commands.Slide(Find(path), value);
             Driver.RunSeconds(0.5f);
         }
 
@@ -172,24 +156,11 @@ namespace DiceApp.Tests
             Driver.RunSeconds(0.5f);
         }
 
-        protected static void Shake()
-        {
-            foreach (float x in new[] { 4f, -4f, 4f, -4f })
-            {
-                Driver.SetAcceleration(new Vector3(x, 0f, 0f));
-                Driver.RunFrames(1);
-            }
-            Driver.SetAcceleration(Vector3.zero);
-        }
-
         protected static void TapDie(DiePresenter die, int count = 1)
         {
             for (int i = 0; i < count; i++)
             {
-                Vector2 position = Lookup.ScreenPositionOf(die);
-                Driver.PointerDown(die.gameObject, position);
-                Driver.PointerUp(die.gameObject, position);
-                Driver.PointerClick(die.gameObject, position);
+                Commands.Tap(die.gameObject, Lookup.ScreenPositionOf(die));
                 Driver.RunFrames(i < count - 1 ? 6 : 30);
             }
         }
@@ -199,10 +170,7 @@ namespace DiceApp.Tests
 
         protected static void TapTable()
         {
-            var table = Config.TablePresenter.gameObject;
-            Driver.PointerDown(table, FreeSpot);
-            Driver.PointerUp(table, FreeSpot);
-            Driver.PointerClick(table, FreeSpot);
+            Commands.Tap(Config.TablePresenter.gameObject, FreeSpot);
             Driver.RunSeconds(0.5f);
         }
 
