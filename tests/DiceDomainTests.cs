@@ -10,6 +10,7 @@ using Assets.DiceApp.Scripts.Domain.ResultRules;
 using Assets.DiceApp.Scripts.Metadata;
 using Assets.DiceApp.Scripts.Metadata.Die;
 using Assets.DiceApp.Scripts.Metadata.DieShape;
+using Assets.DiceApp.Scripts.Presentation.Die;
 using Assets.DiceApp.Scripts.Utility;
 using UnityEngine;
 using UnityEngine.StandIn;
@@ -85,6 +86,22 @@ namespace DiceApp.Tests
                 Assert.Equal(face + 1, die.GetResultSet().GetValueFor(DieResultType.Number));
             }
             Assert.Equal(1, die.GetResultSet().GetValueFor(DieResultType.Explosion));
+        }
+
+        [Fact]
+        public void PatternFaceGivesItsSymbolsAngleInDegrees()
+        {
+            Driver.Reset();
+            var face = new GameObject("Face");
+            face.AddComponent<SpriteRenderer>();
+            var symbol = new GameObject("Symbol");
+            symbol.AddComponent<SpriteRenderer>();
+            symbol.transform.SetParent(face.transform, false);
+            symbol.transform.localRotation = Quaternion.Euler(0f, 0f, 90f);
+
+            var info = face.AddComponent<DiePatternFace>().GetDiePatternFaceInfo();
+
+            Assert.Equal(90f, info.Symbols.Single().Angle, 0.01);
         }
 
         [Fact]

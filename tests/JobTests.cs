@@ -282,6 +282,18 @@ namespace DiceApp.Tests
         }
 
         [Fact]
+        public void Job09_ModifyResultsOffersEachDifferentFaceOnce()
+        {
+            StartApp(GameCode.Genesys);
+            AddDice("Setback");
+            TapDie(Dice[0]);
+
+            Click(Actions + "ModifyButton");
+            var faces = Find("Canvas/ModifyResultsDialog/Content").transform.Cast<Transform>().Select(face => face.name);
+            Assert.Equal(new[] { "Face1Button", "Face3Button", "Face5Button" }, faces);
+        }
+
+        [Fact]
         public void Job10_DraggedDieIsLiftedAndDroppedUnderTheFingerAndTheDiceRealign()
         {
             StartApp();
@@ -336,6 +348,18 @@ namespace DiceApp.Tests
             Click("Canvas/OverwritePreset/ConfirmButton");
             Assert.False(IsActive("Canvas/CreatePreset"));
             Assert.Equal(new[] { DieType.D20 }, SavedGame(GameCode.ExampleDice).Presets.Single().Dice);
+
+            // An overwrite that is refused (no dice on the table) says why.
+            Click(Actions + "DeselectButton");
+            Click(Actions + "RemoveButton");
+            Click("Canvas/Main/PresetsBar/Bar/CreatePresetButton");
+            Type(CreatePreset + "NameInputField", "DUO");
+            Click(CreatePreset + "CreateButton");
+            Click("Canvas/OverwritePreset/ConfirmButton");
+            Assert.False(IsActive("Canvas/OverwritePreset"));
+            Assert.Contains("dice", TextAt("Canvas/FailedPreset/MessageText"));
+            Click("Canvas/FailedPreset/Scrim");
+            Click(CreatePreset + "CancelButton");
 
             Hold(PresetButton);
             Assert.True(IsActive("Canvas/DeletePreset"));

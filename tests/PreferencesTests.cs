@@ -50,6 +50,21 @@ namespace DiceApp.Tests
         }
 
         [Fact]
+        public void AFullPresetListStillLetsAPresetBeOverwritten()
+        {
+            var service = TestSetup.CreatePreferencesService();
+            service.LoadOrCreateDefault();
+            for (int i = 1; i <= new PresetValidatorConfig().MaxPresets; i++)
+            {
+                Assert.Equal(PresetValidationResult.Valid, service.SetCurrentGamePreset("P" + i, PresetColor.Red, new[] { DieType.D6 }));
+            }
+
+            Assert.Equal(PresetValidationResult.NoAvailablePresets, service.SetCurrentGamePreset("NEW", PresetColor.Red, new[] { DieType.D6 }));
+            Assert.Equal(PresetValidationResult.Valid, service.SetCurrentGamePreset("p5", PresetColor.Blue, new[] { DieType.D20 }));
+            Assert.Equal(new[] { DieType.D20 }, service.GetCurrentGamePresetDiceFor("p5"));
+        }
+
+        [Fact]
         public void NameGeneratorSkipsTakenNamesWhateverTheirCase()
         {
             var generator = new PresetNameGenerator(new PresetNameGeneratorConfig());

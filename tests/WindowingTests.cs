@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using Assets.DiceApp.Scripts.Presentation.Windowing;
 using UnityEngine;
 using UnityEngine.StandIn;
@@ -58,6 +59,14 @@ namespace DiceApp.Tests
             Assert.Equal(WindowState.Closed, window.CurrentState);
             Assert.False(window.gameObject.activeSelf);
             Assert.Equal(new[] { "Opening", "Open", "Closing", "Closed" }, Log(window));
+
+            // Opened again while it closes: the close still ends for its receivers before the opening.
+            window.Open();
+            Driver.RunSeconds(0.6f);
+            window.Close();
+            Driver.RunSeconds(0.1f);
+            window.Open();
+            Assert.Equal(new[] { "Closing", "Closed", "Opening" }, Log(window).Skip(6));
         }
 
         [Fact]

@@ -59,8 +59,8 @@ namespace Assets.DiceApp.Scripts.Presentation.OverwritePresetDialog
 
         public void OnClickConfirmButton()
         {
-            OverwritePreset();
             navigation.NavigateUp();
+            OverwritePreset();
         }
 
         public void OnWindowOpening()

@@ -112,7 +112,7 @@ namespace Assets.DiceApp.Scripts.Preferences
 
             preset.Dice.AddRange(dieTypes.OrderBy(x => x));
 
-            var validationResult = presetValidator.Validate(preset, GetCurrentGameData().Presets);
+            var validationResult = presetValidator.Validate(preset, GetCurrentGameData().Presets.Where(p => !p.Name.Equals(presetName, System.StringComparison.InvariantCultureIgnoreCase)).ToList());
             if (validationResult != PresetValidationResult.Valid)
             {
                 return validationResult;

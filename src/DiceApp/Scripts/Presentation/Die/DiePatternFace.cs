@@ -39,7 +39,7 @@ namespace Assets.DiceApp.Scripts.Presentation.Die {
 
             var localPosition = new Vector2(rendererTransform.localPosition.x, rendererTransform.localPosition.y);
             var localScale = new Vector2(rendererTransform.localScale.x, rendererTransform.localScale.y);
-            float localRotation = rendererTransform.localRotation.z;
+            float localRotation = rendererTransform.localEulerAngles.z;
 
             return new DieSymbolInfo {
                 Sprite = symbolSprite,

@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using Assets.DiceApp.Scripts.Domain.DieResult;
 using UnityEngine;
 
@@ -13,7 +14,7 @@ namespace Assets.DiceApp.Scripts.Presentation.Die {
 		}
 	
 		public bool Equals(DiePatternFaceResultSet other) {
-			return Equals(Results, other.Results);
+			return Results.SequenceEqual(other.Results);
 		}
 
 		public override bool Equals(object obj) {

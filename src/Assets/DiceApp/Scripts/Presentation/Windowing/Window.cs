@@ -23,6 +23,12 @@ namespace Assets.DiceApp.Scripts.Presentation.Windowing
                 return;
             }
 
+            if (CurrentState == WindowState.Closing)
+            {
+                // The close that this open interrupts still ends for its receivers.
+                SendMessage(WindowClosedMessage, SendMessageOptions.DontRequireReceiver);
+            }
+
             gameObject.SetActive(true);
             BeginTransition(WindowState.Opening);
             SendMessage(WindowOpeningMessage, SendMessageOptions.DontRequireReceiver);
