@@ -161,7 +161,12 @@ namespace DiceApp.Tests
         public void Job05_RollButtonRollsAllDiceAShakeTheSelectedOnesAndTheResultsBarShowsTheTotals()
         {
             StartApp(GameCode.Genesys);
+            // A shake with no dice rolls nothing, and the dice bar goes on adding dice.
+            TakeSounds();
+            Commands.Shake();
+            Assert.DoesNotContain("RollDice", TakeSounds());
             AddDice("Proficiency", "Proficiency", "Challenge", "Challenge", "Ability", "Difficulty");
+            Assert.Equal(6, Dice.Count);
 
             Click(Roll, 0.1f);
             Assert.All(Dice, die => Assert.Equal(DieStateCode.Rolling, die.CurrentState));
@@ -515,6 +520,14 @@ namespace DiceApp.Tests
             Driver.Reset();
             LoadMain();
             Assert.Equal(new[] { "AbilityButton" }, DiceBarButtons());
+
+            // An older file that never recorded the choice of a game: its presets show once, after the choice.
+            File.WriteAllText(TestSetup.PreferencesFile, "<?xml version=\"1.0\"?><PreferenceData><FormatVersion>1</FormatVersion><Games>"
+                + "<Game Name=\"ExampleDice\"><Presets><Preset><Name>OLD</Name><Dice><DieType>D6</DieType></Dice></Preset></Presets></Game></Games></PreferenceData>");
+            Driver.Reset();
+            LoadMain();
+            Click("Canvas/ChooseGame/Content/GameButton(Clone)#1");
+            Assert.Equal(new[] { "OLD" }, Find("Canvas/Main/PresetsBar/Bar/Content").GetComponentsInChildren<Text>().Select(text => text.text));
 
             File.WriteAllText(TestSetup.PreferencesFile, "unreadable");
             Driver.Reset();

@@ -78,7 +78,10 @@ namespace Assets.DiceApp.Scripts.Presentation.MainScreen
 
         public void OnDeviceShook()
         {
-            diceRoller.Roll();
+            if (diceRoller.AllDieIds.Count > 0)
+            {
+                diceRoller.Roll();
+            }
         }
 
         public void OnClickExplodeButton()

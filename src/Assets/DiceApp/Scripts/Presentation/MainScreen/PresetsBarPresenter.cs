@@ -36,7 +36,7 @@ namespace Assets.DiceApp.Scripts.Presentation.MainScreen
         public void Start()
         {
             UpdatePresetsBarVisibility();
-            PopulatePresetsBar();
+            OnPresetsChanged();
         }
 
         public void Update()
