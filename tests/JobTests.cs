@@ -137,6 +137,10 @@ namespace DiceApp.Tests
 
             Click("Canvas/ChooseDice/Content/DieToggle(Clone)#1");
             Assert.Equal(new[] { "D20Button" }, DiceBarButtons());
+            // A toggle's own OnValueChanged, for a toggle wired to it, hands the change on as well.
+            toggles[0].OnValueChanged(true);
+            Assert.Equal(new[] { "D6Button", "D20Button" }, DiceBarButtons());
+            toggles[0].OnValueChanged(false);
             Click("Canvas/ChooseDice/Scrim");
 
             Assert.False(IsActive("Canvas/ChooseDice"));

@@ -32,7 +32,7 @@ namespace Assets.DiceApp.Scripts.Metadata.Wallpaper
             var metadata = GetMetadataInternal(code);
             if (metadata == null)
             {
-                throw new ArgumentException($"No metadata found for sound pack code {code}");
+                throw new ArgumentException($"No metadata found for wallpaper code {code}");
             }
             return metadata;
         }

@@ -16,6 +16,7 @@ namespace Assets.DiceApp.Scripts.Presentation.ChooseDiceDialog
         {
             DieImage.sprite = dieSprite;
             DieType = dieType;
+            ValueChangedAction = valueChangedAction;
             Toggle.onValueChanged.AddListener((bool value) =>
             {
                 valueChangedAction.Invoke(dieType, value);

@@ -44,6 +44,7 @@ namespace Assets.DiceApp.Scripts.Presentation.MainScreen
 
         public void SetValue(int value)
         {
+            Value = value;
             LargeValueText.text = value.ToStringLookup();
             SmallValueText.text = value.ToStringLookup();
         }

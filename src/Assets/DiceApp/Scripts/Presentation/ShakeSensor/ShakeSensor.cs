@@ -33,6 +33,7 @@ namespace Assets.DiceApp.Scripts.Presentation.ShakeSensor
         public void Update()
         {
             jerkSensor.Update(Time.deltaTime);
+            Jerk = jerkSensor.Jerk;
 
             if (config.IsDebugGraphEnabled)
             {
