@@ -147,11 +147,11 @@ namespace Assets.DiceApp.Scripts.Composition
             var diePresenterRepository = new Repository<DieId, DiePresenter>();
             var diePresenterManager = new DiePresenterManager(
                 dieRepository, diePresenterRepository, diePresenterSpawner);
-            var diceSpawnFailureEvent = new Signal<DiceRollerFailureCode>();
+            var diceRollerFailedEvent = new Signal<DiceRollerFailureCode>();
 
             Config.DiceRollerPresenter.Construct(
-                diceRollerFacade, diePresenterManager, Config.AudioPlayer, diceSpawnFailureEvent);
-            diceSpawnFailureEvent.AddAction(Config.MainScreenPresenter.OnDiceRollerFailed);
+                diceRollerFacade, diePresenterManager, Config.AudioPlayer, diceRollerFailedEvent);
+            diceRollerFailedEvent.AddAction(Config.MainScreenPresenter.OnDiceRollerFailed);
 
             Config.GlobalEventHandler.Construct(navigationService);
 

@@ -36,14 +36,14 @@ namespace Assets.DiceApp.Scripts.Presentation.ChooseSoundPackScreen
                 NavigationService navigation,
                 AudioPlayer audioPlayer,
                 PreferencesService preferences,
-                Signal settingsChangedSignal,
+                Signal soundPackChangedSignal,
                 SoundPackToggleFactory soundPackToggleFactory,
                 SoundPackMetadataProvider soundPackMetadataProvider)
         {
             this.navigation = navigation;
             this.audioPlayer = audioPlayer;
             this.preferences = preferences;
-            this.soundPackChangedSignal = settingsChangedSignal;
+            this.soundPackChangedSignal = soundPackChangedSignal;
             this.soundPackToggleFactory = soundPackToggleFactory;
             this.soundPackMetadataProvider = soundPackMetadataProvider;
         }

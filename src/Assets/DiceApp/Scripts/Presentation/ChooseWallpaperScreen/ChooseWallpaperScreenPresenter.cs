@@ -38,14 +38,14 @@ namespace Assets.DiceApp.Scripts.Presentation.ChooseWallpaperScreen
                 NavigationService navigation,
                 AudioPlayer audioPlayer,
                 PreferencesService preferences,
-                Signal settingsChangedSignal,
+                Signal wallpaperChangedSignal,
                 WallpaperToggleFactory wallpaperToggleFactory,
                 WallpaperMetadataProvider wallpaperMetadataProvider)
         {
             this.navigation = navigation;
             this.audioPlayer = audioPlayer;
             this.preferences = preferences;
-            this.wallpaperChangedSignal = settingsChangedSignal;
+            this.wallpaperChangedSignal = wallpaperChangedSignal;
             this.wallpaperToggleFactory = wallpaperToggleFactory;
             this.wallpaperMetadataProvider = wallpaperMetadataProvider;
         }

@@ -99,7 +99,7 @@ namespace Assets.DiceApp.Scripts.Presentation.CreatePresetDialog
 
         public void OnNameInputValueChanged()
         {
-            NameInputField.text = FilterOutUnicodeSurrigates(NameInputField.text);
+            NameInputField.text = FilterOutUnicodeSurrogates(NameInputField.text);
         }
 
         public void OnColorToggleValueChanged(PresetColor presetColor, bool value)
@@ -195,7 +195,7 @@ namespace Assets.DiceApp.Scripts.Presentation.CreatePresetDialog
             NameImage.color = color;
         }
 
-        private string FilterOutUnicodeSurrigates(string text)
+        private string FilterOutUnicodeSurrogates(string text)
         {
             return Regex.Replace(text, @"\p{Cs}", string.Empty);
         }

@@ -10,18 +10,18 @@ namespace Assets.DiceApp.Scripts.Presentation.CreatePresetDialog
     public class PresetColorToggleFactory
     {
         private readonly PresetColorMetadataProvider metadataProvider;
-        private readonly PresetColorTogglePresenter dieTogglePrefab;
+        private readonly PresetColorTogglePresenter togglePrefab;
 
-        public PresetColorToggleFactory(PresetColorMetadataProvider metadataProvider, PresetColorTogglePresenter dieTogglePrefab)
+        public PresetColorToggleFactory(PresetColorMetadataProvider metadataProvider, PresetColorTogglePresenter togglePrefab)
         {
             this.metadataProvider = metadataProvider;
-            this.dieTogglePrefab = dieTogglePrefab;
+            this.togglePrefab = togglePrefab;
         }
 
         public PresetColorTogglePresenter Create(ToggleGroup toggleGroup, PresetColor presetColor, Action<PresetColor, bool> valueChangedAction)
         {
             var color = metadataProvider.GetColorFor(presetColor);
-            var presenter = Object.Instantiate(dieTogglePrefab);
+            var presenter = Object.Instantiate(togglePrefab);
             presenter.Construct(toggleGroup, presetColor, color, valueChangedAction);
             return presenter;
         }

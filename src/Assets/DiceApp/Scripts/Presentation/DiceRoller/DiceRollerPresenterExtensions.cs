@@ -54,21 +54,21 @@ namespace Assets.DiceApp.Scripts.Presentation.DiceRoller {
 		}
 		
 		public static List<DieId> GetDieIdsWithResult(this DiceRollerPresenter diceRoller, DieResultType resultType) {
-			return diceRoller.AllDieIds.Where((die) => {
-				return diceRoller.GetResultSetFor(die).Results.Any((result) => result.Type == resultType);	
+			return diceRoller.AllDieIds.Where((dieId) => {
+				return diceRoller.GetResultSetFor(dieId).Results.Any((result) => result.Type == resultType);	
 			}).ToList();
 		}
 
 		public static List<DieId> GetDieIdsOfSameType(this DiceRollerPresenter diceRoller, DieId dieId) {
 			var die = diceRoller.GetDie(dieId);
-			return diceRoller.AllDieIds.Where((dieId2) => {
-				return diceRoller.GetDie(dieId2).DieType == die.DieType;
+			return diceRoller.AllDieIds.Where((otherDieId) => {
+				return diceRoller.GetDie(otherDieId).DieType == die.DieType;
 			}).ToList();
 		}
 
 		public static List<DieId> GetDieIdsWithType(this DiceRollerPresenter diceRoller, DieType dieType) {
-			return diceRoller.AllDieIds.Where((dieId2) => {
-				return diceRoller.GetDie(dieId2).DieType == dieType;
+			return diceRoller.AllDieIds.Where((dieId) => {
+				return diceRoller.GetDie(dieId).DieType == dieType;
 			}).ToList();
 		}
 		

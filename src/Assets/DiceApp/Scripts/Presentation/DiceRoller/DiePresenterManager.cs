@@ -104,7 +104,7 @@ namespace Assets.DiceApp.Scripts.Presentation.DiceRoller {
 		}
 		
 		private void DespawnLastDisappearingDie(DieType dieType) {
-			var die = disappearingDice.Where((die2) => die2.DieType == dieType).OrderBy((die2) => die2.DisappearingTime).Reverse().FirstOrDefault();
+			var die = disappearingDice.Where((disappearingDie) => disappearingDie.DieType == dieType).OrderBy((disappearingDie) => disappearingDie.DisappearingTime).Reverse().FirstOrDefault();
 			if (die != null) {
 				FinishDisappearingDie(die);
 			}

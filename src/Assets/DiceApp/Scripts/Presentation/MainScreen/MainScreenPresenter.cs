@@ -109,18 +109,18 @@ namespace Assets.DiceApp.Scripts.Presentation.MainScreen
             var allDieIds = diceRoller.AllDieIds;
             var selectedDieIds = diceRoller.SelectedDieIds;
 
-            var allDieCount = allDieIds.Any();
-            var selectedDieCount = selectedDieIds.Any();
+            var diceAreSpawned = allDieIds.Any();
+            var diceAreSelected = selectedDieIds.Any();
 
-            var selectedDieTypesAreValid = selectedDieCount && selectedDieIds.Select(dieId => diceRoller.GetDie(dieId).DieType).Distinct().Count() < 2;
-            var selectedDieAreExplodable = selectedDieCount && selectedDieIds.All(dieId => diceRoller.GetDie(dieId).IsExplodable);
+            var selectedDieTypesAreValid = diceAreSelected && selectedDieIds.Select(dieId => diceRoller.GetDie(dieId).DieType).Distinct().Count() < 2;
+            var selectedDiceAreExplodable = diceAreSelected && selectedDieIds.All(dieId => diceRoller.GetDie(dieId).IsExplodable);
 
             ActionBarObject.SetActive(!preferences.GetRadialMenuIsEnabled());
 
-            RemoveButtonObject.SetActive(allDieCount && diceRoller.CanDespawnDie());
+            RemoveButtonObject.SetActive(diceAreSpawned && diceRoller.CanDespawnDie());
             ModifyDiceButton.SetActive(selectedDieTypesAreValid && diceRoller.CanModifyResult());
-            ExplodeDiceButton.SetActive(selectedDieAreExplodable && diceRoller.CanExplodeAndRollDice());
-            RollButton.interactable = allDieCount && diceRoller.CanRollDice();
+            ExplodeDiceButton.SetActive(selectedDiceAreExplodable && diceRoller.CanExplodeAndRollDice());
+            RollButton.interactable = diceAreSpawned && diceRoller.CanRollDice();
         }
 
         public void OnClickResultButton(DieResultType resultType)

@@ -53,7 +53,7 @@ namespace Assets.DiceApp.Scripts.Presentation.ShakeSensor
         [Conditional("DEBUG")]
         private void DebugToGraph()
         {
-            DebugGraph.MultiLog("Jerk", Color.red, CalculateJerkThreshhold());
+            DebugGraph.MultiLog("Jerk", Color.red, CalculateJerkThreshold());
             DebugGraph.MultiLog("Jerk", Color.cyan, jerkSensor.Jerk.magnitude);
         }
 
@@ -64,12 +64,12 @@ namespace Assets.DiceApp.Scripts.Presentation.ShakeSensor
                 return false;
             }
 
-            float threshold = CalculateJerkThreshhold();
+            float threshold = CalculateJerkThreshold();
 
             return new Vector2(jerk.x, jerk.y).magnitude > threshold;
         }
 
-        private float CalculateJerkThreshhold()
+        private float CalculateJerkThreshold()
         {
             return Mathf.Lerp(config.MinShakeSensitivityJerk, config.MaxShakeSensitivityJerk, preferences.GetShakeSensativity());
         }

@@ -12,16 +12,16 @@ namespace Assets.DiceApp.Scripts.Presentation.Table
 
         private WallpaperMetadataProvider metadataProvider;
         private PreferencesService preferences;
-        private ITableEventHandler dieEventHandler;
+        private ITableEventHandler tableEventHandler;
 
         public void Construct
         (
-            ITableEventHandler dieEventHandler,
+            ITableEventHandler tableEventHandler,
             WallpaperMetadataProvider metadataProvider,
             PreferencesService preferences
         )
         {
-            this.dieEventHandler = dieEventHandler;
+            this.tableEventHandler = tableEventHandler;
             this.metadataProvider = metadataProvider;
             this.preferences = preferences;
         }
@@ -33,22 +33,22 @@ namespace Assets.DiceApp.Scripts.Presentation.Table
 
         public void OnPointerDown(PointerEventData eventData)
         {
-            dieEventHandler.OnPointerDownOnTable(eventData);
+            tableEventHandler.OnPointerDownOnTable(eventData);
         }
 
         public void OnPointerUp(PointerEventData eventData)
         {
-            dieEventHandler.OnPointerUpOnTable(eventData);
+            tableEventHandler.OnPointerUpOnTable(eventData);
         }
 
         public void OnPointerClick(PointerEventData eventData)
         {
-            dieEventHandler.OnPointerClickOnTable(eventData);
+            tableEventHandler.OnPointerClickOnTable(eventData);
         }
 
         public void OnDrag(PointerEventData eventData)
         {
-            dieEventHandler.OnDragOnTable(eventData);
+            tableEventHandler.OnDragOnTable(eventData);
         }
 
         public void OnWallpaperChanged()
