@@ -25,7 +25,6 @@ namespace Assets.DiceApp.Scripts.Preferences
             GenesysSubtractThreats = true;
             GenesysAddSuccessForTriumph = true;
             GenesysAddFailureForDespair = true;
-            GenesysSubtractThreats = true;
         }
 
         [XmlElement("FormatVersion")]
