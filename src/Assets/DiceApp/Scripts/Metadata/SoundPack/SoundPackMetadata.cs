@@ -51,7 +51,7 @@ namespace Assets.DiceApp.Scripts.Metadata.SoundPack
             var mapping = Sounds.FirstOrDefault(m => m.SoundCode == soundCode);
             if (mapping != null)
             {
-                if (mapping.SoundGroup == "[SoundCode]")
+                if (mapping.SoundGroup == AudioPlayer.RemappingSoundGroupName)
                 {
                     var targetMapping = Sounds.FirstOrDefault(m => m.SoundCode == mapping.TargetSoundCode);
                     if (targetMapping != null)

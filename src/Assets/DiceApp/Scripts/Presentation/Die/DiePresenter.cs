@@ -185,7 +185,7 @@ namespace Assets.DiceApp.Scripts.Presentation.Die {
 			}
 			
 			SelectionRing.SetActive(IsSelected);
-            SelectionRing.transform.eulerAngles = new Vector3(0, 0, 0);
+            SelectionRing.transform.eulerAngles = Vector3.zero;
 		}
 	
 		private void UpdateDisappearing(float deltaTime) {
