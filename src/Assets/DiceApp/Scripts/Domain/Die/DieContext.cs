@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using Assets.DiceApp.Scripts.Domain.DieResult;
 using Assets.DiceApp.Scripts.Utility;
 using UnityEngine;
@@ -10,10 +11,10 @@ namespace Assets.DiceApp.Scripts.Domain.Die
         private readonly DieShape shape;
         private readonly DiePhysics physics;
 
-        private readonly System.Collections.Generic.Dictionary<DieStateCode, DieState> stateDictionary;
+        private readonly Dictionary<DieStateCode, DieState> stateDictionary;
         private readonly DieSettings settings;
 
-        public DieContext(DieSettings settings, Transform transform, DieShape shape, DiePhysics physics, System.Collections.Generic.Dictionary<DieStateCode, DieState> stateDictionary)
+        public DieContext(DieSettings settings, Transform transform, DieShape shape, DiePhysics physics, Dictionary<DieStateCode, DieState> stateDictionary)
         {
             this.settings = settings;
             this.transform = transform;
@@ -127,9 +128,8 @@ namespace Assets.DiceApp.Scripts.Domain.Die
         {
             Quaternion faceRotation = shape.GetFaceLocalRotation(faceIndex);
             Quaternion spinRotation = Quaternion.AngleAxis(-settings.FaceAngles[faceIndex], Vector3.up);
-            Quaternion objectRotation = faceRotation;
 
-            return spinRotation * Quaternion.Inverse(objectRotation);
+            return spinRotation * Quaternion.Inverse(faceRotation);
         }
 
         public IReadOnlyDieResultSet GetFaceResultSet(int faceIndex)

@@ -101,7 +101,7 @@ namespace Assets.DiceApp.Scripts.Presentation.ChooseGameScreen
 
         private void DestroyButtons()
         {
-            Transform[] transforms = ContentTransform.OfType<Transform>().ToList().ToArray();
+            Transform[] transforms = ContentTransform.OfType<Transform>().ToArray();
             foreach (Transform transform in transforms)
             {
                 Destroy(transform.gameObject);

@@ -27,7 +27,7 @@ namespace Assets.DiceApp.Scripts.Presentation.MainScreen
             var sprite = metadataProvider.GetSpriteFor(dieResultType);
             resultPresenter.Construct(dieResultType, sprite, clickAction);
 
-            var layout0 = resultPresenter.gameObject.AddComponent<LayoutElement>();
+            resultPresenter.gameObject.AddComponent<LayoutElement>();
 
             return resultPresenter;
         }

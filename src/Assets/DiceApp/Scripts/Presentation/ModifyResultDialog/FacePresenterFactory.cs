@@ -23,7 +23,7 @@ namespace Assets.DiceApp.Scripts.Presentation.ModifyResultDialog
             facePresenter.gameObject.name = "Face" + faceNumber + "Button";
             button.onClick.AddListener(() => clickAction(faceIndex));
 
-            UnityEngine.UI.Image backgroundImage = facePresenter.BackgroundImage;
+            Image backgroundImage = facePresenter.BackgroundImage;
             backgroundImage.color = faceInfo.BackgroundColor;
             RectTransform contentRect = facePresenter.ContentRectTransform;
             float contentSize = contentRect.rect.width;

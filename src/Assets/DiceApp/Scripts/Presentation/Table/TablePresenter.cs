@@ -66,9 +66,8 @@ namespace Assets.DiceApp.Scripts.Presentation.Table
             WallpaperCode wallpaperCode = preferences.GetCurrentGameWallpaper();
             WallpaperMetadata metadata = metadataProvider.GetMetadataFor(wallpaperCode);
 
-            Metadata.TextureReference texture = metadata.TextureRef;
-            Texture2D tex = Resources.Load<Texture2D>(texture.ResourcePath);
-            MeshRenderer.material.mainTexture= tex;
+            Texture2D texture = Resources.Load<Texture2D>(metadata.TextureRef.ResourcePath);
+            MeshRenderer.material.mainTexture = texture;
         }
     }
 }
