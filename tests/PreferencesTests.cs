@@ -71,6 +71,7 @@ namespace DiceApp.Tests
 
             Assert.Equal("PRESET01", generator.GenerateNameNotContainedIn(new string[0]));
             Assert.Equal("PRESET03", generator.GenerateNameNotContainedIn(new[] { "preset02", "PRESET01", "Preset04" }));
+            Assert.Equal("PRESET99", generator.GenerateNameNotContainedIn(Enumerable.Range(1, 98).Select(i => "PRESET" + i.ToString("00"))));
         }
 
         [Fact]

@@ -16,7 +16,7 @@ namespace Assets.DiceApp.Scripts.Preferences
         {
             var presetNamesArray = presetNames.ToArray();
 
-            for (int i = 1; i < config.MaxIterations; i++)
+            for (int i = 1; i <= config.MaxIterations; i++)
             {
                 var name = GenerateName(i);
                 if (!presetNamesArray.Any(x=> x.Equals(name, System.StringComparison.InvariantCultureIgnoreCase)))

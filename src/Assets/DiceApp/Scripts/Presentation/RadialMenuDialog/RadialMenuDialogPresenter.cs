@@ -201,7 +201,7 @@ namespace Assets.DiceApp.Scripts.Presentation.RadialMenuDialog
             if (isInsideGestureSquare)
             {
                 ActionText.text = GetActionTextForButtonCode(selectedButtonCode);
-                selectedButton.Select();
+                GetButtonForCode(selectedButtonCode).Select();
             }
             else
             {
